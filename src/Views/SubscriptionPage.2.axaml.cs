@@ -1,0 +1,7 @@
+using Avalonia.Controls;
+
+namespace CalveTro.Creator.Views;
+
+public partial class SubscriptionPage : UserControl
+{
+}
