@@ -62,6 +62,8 @@ internal sealed class Program
 
     private static void NotifyRunningInstance()
     {
+        // Named wait handles exist only on Windows; elsewhere the second copy just exits.
+        if (!OperatingSystem.IsWindows()) return;
         try
         {
             using var evt = EventWaitHandle.OpenExisting(ActivateEventName);
@@ -76,6 +78,7 @@ internal sealed class Program
 
     private static void StartActivateListener()
     {
+        if (!OperatingSystem.IsWindows()) return;
         // AutoReset releases one wait per Set, so each later launch raises ActivateRequested once.
         // The event exists only after the mutex is taken, so a launch in that gap finds no event
         // and simply exits.

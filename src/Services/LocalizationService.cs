@@ -161,6 +161,15 @@ public sealed class LocalizationService
         if (!_localeSources.TryGetValue(languageCode, out var uri))
             uri = _localeSources[FallbackLanguageCode];
 
+        // en-US ships as its compiled dictionary (CompiledAvaloniaXaml.ek), not as a XAML file.
+        if (uri == _localeSources[FallbackLanguageCode])
+        {
+            var english = new ResourceDictionary();
+            CompiledAvaloniaXaml.ek.cit(null!, english);
+            _loadedDictionaries[languageCode] = english;
+            return english;
+        }
+
         var resourceInclude = new ResourceInclude(new Uri("avares://CalveTro.Creator/"))
         {
             Source = new Uri(uri)

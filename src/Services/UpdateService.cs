@@ -52,7 +52,7 @@ public partial class UpdateService : ObservableObject
     /// </summary>
     private int _lastRawProgress = -1;
 
-    public UpdateService(string feedUrl, LocalizationService? localization = null)
+    public UpdateService(string? feedUrl = null, LocalizationService? localization = null)
     {
         _localization = localization ?? LocalizationService.Instance;
         // A null or blank feed becomes an empty string and leaves the service NotConfigured with

@@ -1441,8 +1441,8 @@ public partial class ProjectEditPageViewModel : ViewModelBase
             {
                 Dependencies.Add(new ProjectDependencySearchResultRowViewModel(
                     result,
-                    removeDependency: RemoveDependency,
-                    canRemoveDependency: () => CanEditDependencies));
+                    delete: RemoveDependency,
+                    canDelete: () => CanEditDependencies));
             }
             // Set only after a successful fetch. From here on the visible list is what the save
             // compares and sends.
@@ -1545,7 +1545,7 @@ public partial class ProjectEditPageViewModel : ViewModelBase
                     row.ImageByteSize,
                     row.ImageBytes,
                     DeleteScreenshot,
-                    isLocal: CanEditFullProject,
+                    canDelete: CanEditFullProject,
                     isReviewFailed: true)
                 {
                     PendingUploadName = row.PendingUploadName
@@ -1562,8 +1562,8 @@ public partial class ProjectEditPageViewModel : ViewModelBase
                 row.ImageByteSize,
                 row.ImageBytes,
                 DeleteScreenshot,
-                isLocal: CanEditFullProject,
-                imagePath: BuildScreenshotPath(Project.ProjectId, nextImageIndex));
+                canDelete: CanEditFullProject,
+                remotePath: BuildScreenshotPath(Project.ProjectId, nextImageIndex));
             savedRows.Add(savedRow);
             nextImageIndex++;
         }
@@ -1630,8 +1630,8 @@ public partial class ProjectEditPageViewModel : ViewModelBase
                 null,
                 null,
                 DeleteScreenshot,
-                isLocal: CanEditFullProject,
-                imagePath: BuildScreenshotPath(Project.ProjectId, index),
+                canDelete: CanEditFullProject,
+                remotePath: BuildScreenshotPath(Project.ProjectId, index),
                 isReviewFailed: _reviewFailedScreenshotIndices.Contains(index));
             Screenshots.Add(screenshot);
             _ = screenshot.LoadRemoteImageAsync();
@@ -1692,8 +1692,8 @@ public partial class ProjectEditPageViewModel : ViewModelBase
         _dependencyCardsLoaded = true;
         Dependencies.Add(new ProjectDependencySearchResultRowViewModel(
             dependency.Result,
-            removeDependency: RemoveDependency,
-            canRemoveDependency: () => CanEditDependencies));
+            delete: RemoveDependency,
+            canDelete: () => CanEditDependencies));
         CloseDependencySearchPanel();
     }
 
@@ -2114,7 +2114,8 @@ public partial class ProjectEditPageViewModel : ViewModelBase
                 null,
                 null,
                 DeleteScreenshot,
-                isLocal: CanEditFullProject));
+                canDelete: CanEditFullProject,
+                remotePath: BuildScreenshotPath(Project!.ProjectId, index)));
         }
 
         rows.AddRange(_screenshotsPendingAdd);

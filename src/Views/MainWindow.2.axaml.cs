@@ -70,9 +70,9 @@ namespace CalveTro.Creator.Views
             dockPanel.Children.Add(CreateBody(nameScope));
 
             var consentHost = new ContentControl();
-            consentHost.Bind(IsVisibleProperty, new Binding("IsConsentVisible"));
+            consentHost.Bind(IsVisibleProperty, new Binding("IsConsentDialogVisible"));
             var consentDialog = new ConsentDialog();
-            consentDialog.Bind(DataContextProperty, new Binding("Consent"));
+            consentDialog.Bind(DataContextProperty, new Binding("ConsentDialog"));
             consentHost.Content = consentDialog;
             // The consent host is added last, so at equal ZIndex it draws over the title bar and
             // body whenever IsConsentVisible is true.
@@ -238,8 +238,8 @@ namespace CalveTro.Creator.Views
                 new EventHandler<PointerPressedEventArgs>(TitleBar_PointerPressed),
                 RoutingStrategies.Direct | RoutingStrategies.Bubble);
 
-            // The button starts hidden. It is registered by name so it can be looked up through
-            // the window's name scope.
+            // The button starts hidden and shows once the download history has items. It is
+            // registered by name so it can be looked up through the window's name scope.
             var downloadHistoryButton = new Button
             {
                 Name = "DownloadHistoryButton",
@@ -248,6 +248,7 @@ namespace CalveTro.Creator.Views
                 VerticalAlignment = VerticalAlignment.Center,
                 Margin = new Thickness(0, 2, 100, 0)
             };
+            downloadHistoryButton.Bind(IsVisibleProperty, new Binding("DownloadService.HasItems"));
             nameScope.Register("DownloadHistoryButton", downloadHistoryButton);
             downloadHistoryButton.Classes.Add("TitleBarIconButton");
             // The control theme comes from the resource key, so the button picks up whatever
@@ -259,7 +260,7 @@ namespace CalveTro.Creator.Views
             var downloadFlyout = new Flyout { Placement = PlacementMode.Bottom };
             downloadFlyout.FlyoutPresenterClasses.Add("download-flyout");
             var downloadFlyoutView = new DownloadFlyoutView();
-            downloadFlyoutView.Bind(DataContextProperty, new Binding("Downloads"));
+            downloadFlyoutView.Bind(DataContextProperty, new Binding("DownloadService"));
             downloadFlyout.Content = downloadFlyoutView;
             downloadHistoryButton.Flyout = downloadFlyout;
 
@@ -282,7 +283,7 @@ namespace CalveTro.Creator.Views
             downloadGlyph.Classes.Add("DownloadGlyph");
             // The new-download class is toggled from Downloads.HasNewDownloads. It switches the
             // glyph to the white foreground, and the 720 ms transitions animate both directions.
-            downloadGlyph.BindClass("new-download", new Binding("Downloads.HasNewDownloads"), null);
+            downloadGlyph.BindClass("new-download", new Binding("DownloadService.HasNewDownloads"), null);
             glyphHost.Children.Add(downloadGlyph);
 
             // The badge stretches over the 32 by 32 glyph host and is shifted down 3 px. It
@@ -295,7 +296,7 @@ namespace CalveTro.Creator.Views
                 IsHitTestVisible = false,
                 RenderTransform = TransformOperations.Parse("translateY(3px)")
             };
-            downloadBadge.Bind(HeaderedContentControl.HeaderProperty, new Binding("Downloads.ActiveCount"));
+            downloadBadge.Bind(HeaderedContentControl.HeaderProperty, new Binding("DownloadService.ActiveCount"));
             downloadBadge.Classes.Add("DownloadBadge");
             glyphHost.Children.Add(downloadBadge);
 
@@ -366,11 +367,11 @@ namespace CalveTro.Creator.Views
                 IsHitTestVisible = false
             };
             Grid.SetColumn(updateBadge, 1);
-            updateBadge.Bind(HeaderedContentControl.HeaderProperty, new Binding("Update.BadgeText"));
+            updateBadge.Bind(HeaderedContentControl.HeaderProperty, new Binding("UpdateService.BadgeText"));
             updateBadge.Classes.Add("UpdateBadge");
             // The update badge is shown only while Update.IsUpdateAvailable is true. Its text
             // comes from Update.BadgeText.
-            updateBadge.Bind(IsVisibleProperty, new Binding("Update.IsUpdateAvailable"));
+            updateBadge.Bind(IsVisibleProperty, new Binding("UpdateService.HasUpdate"));
             aboutContent.Children.Add(updateBadge);
             aboutItem.Content = aboutContent;
             navList.Items.Add(aboutItem);
@@ -392,26 +393,26 @@ namespace CalveTro.Creator.Views
             var pages = new Grid();
             contentBorder.Child = pages;
 
-            pages.Children.Add(CreatePageHost("IsAccountsVisible", new AccountsPage(), "Accounts"));
+            pages.Children.Add(CreatePageHost("IsAccountsPage", new AccountsPage(), "AccountsPage"));
 
             // The project states are nested under this grid. Each shows only while
             // IsProjectsVisible and its own flag are both true, because hiding the parent hides
             // them all.
             var projects = new Grid();
-            projects.Bind(IsVisibleProperty, new Binding("IsProjectsVisible"));
+            projects.Bind(IsVisibleProperty, new Binding("IsProjectsPage"));
             pages.Children.Add(projects);
-            projects.Children.Add(CreatePageHost("IsProjectListVisible", new ProjectListPage(), "ProjectList"));
-            projects.Children.Add(CreateProjectState(nameScope, "CreateProjectState", "IsCreatingProject", new ProjectCreatePage(), "ProjectCreate"));
-            projects.Children.Add(CreateProjectState(nameScope, "EditProjectState", "IsEditingProject", new ProjectEditPage(), "ProjectEdit"));
-            projects.Children.Add(CreateProjectState(nameScope, "ReleaseFormState", "IsReleaseFormVisible", new ReleaseFormPage(), "ReleaseForm"));
+            projects.Children.Add(CreatePageHost("IsProjectsState", new ProjectListPage(), "ProjectListPage"));
+            projects.Children.Add(CreateProjectState(nameScope, "CreateProjectState", "IsCreateProjectState", new ProjectCreatePage(), "ProjectCreatePage"));
+            projects.Children.Add(CreateProjectState(nameScope, "EditProjectState", "IsEditProjectState", new ProjectEditPage(), "ProjectEditPage"));
+            projects.Children.Add(CreateProjectState(nameScope, "ReleaseFormState", "IsReleaseFormState", new ReleaseFormPage(), "ReleaseFormPage"));
 
             var packs = new Grid();
-            packs.Bind(IsVisibleProperty, new Binding("IsPacksVisible"));
+            packs.Bind(IsVisibleProperty, new Binding("IsPacksPage"));
             pages.Children.Add(packs);
 
-            pages.Children.Add(CreatePageHost("IsSubscriptionsVisible", new SubscriptionPage(), "Subscriptions"));
+            pages.Children.Add(CreatePageHost("IsSubscriptionsPage", new SubscriptionPage(), "SubscriptionPage"));
             pages.Children.Add(CreateOptionsPage());
-            pages.Children.Add(CreatePageHost("IsAboutVisible", new AboutPage(), "About"));
+            pages.Children.Add(CreatePageHost("IsAboutPage", new AboutPage(), "AboutPage"));
 
             // The bar sits in the same column as the content border and overlays its bottom edge.
             // ZIndex 20 keeps it above the pages.
@@ -424,13 +425,13 @@ namespace CalveTro.Creator.Views
             Grid.SetColumn(saveBar, 1);
             // The bar is shown only on the Options page. IsDirty tells it whether there are
             // unsaved changes.
-            saveBar.Bind(SaveBar.IsDirtyProperty, new Binding("IsOptionsDirty"));
-            saveBar.Bind(IsVisibleProperty, new Binding("IsOptionsVisible"));
+            saveBar.Bind(SaveBar.IsDirtyProperty, new Binding("HasUnsavedChanges"));
+            saveBar.Bind(IsVisibleProperty, new Binding("IsOptionsPage"));
             BindResource(saveBar, SaveBar.MessageProperty, "Options.UnsavedChanges");
             BindResource(saveBar, SaveBar.DiscardTextProperty, "Action.Discard");
             BindResource(saveBar, SaveBar.SaveTextProperty, "Action.Save");
-            saveBar.Bind(SaveBar.DiscardCommandProperty, new Binding("DiscardOptionsCommand"));
-            saveBar.Bind(SaveBar.SaveCommandProperty, new Binding("SaveOptionsCommand"));
+            saveBar.Bind(SaveBar.DiscardCommandProperty, new Binding("CancelOptionsChangesCommand"));
+            saveBar.Bind(SaveBar.SaveCommandProperty, new Binding("SaveProxySettingsCommand"));
             body.Children.Add(saveBar);
 
             return body;
@@ -490,7 +491,7 @@ namespace CalveTro.Creator.Views
                 VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
                 HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled
             };
-            scrollViewer.Bind(IsVisibleProperty, new Binding("IsOptionsVisible"));
+            scrollViewer.Bind(IsVisibleProperty, new Binding("IsOptionsPage"));
 
             var options = new StackPanel
             {
@@ -541,7 +542,7 @@ namespace CalveTro.Creator.Views
                 })
             };
             Grid.SetColumn(languageBox, 1);
-            languageBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("Languages"));
+            languageBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("SupportedLanguages"));
             languageBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("SelectedLanguage"));
             languageGrid.Children.Add(languageBox);
 
@@ -628,7 +629,7 @@ namespace CalveTro.Creator.Views
             // The spacer appears only while options are dirty. Its 66 pixels let the last card
             // scroll clear of the overlaid save bar.
             var saveBarSpacer = new Border { Height = 66 };
-            saveBarSpacer.Bind(IsVisibleProperty, new Binding("IsOptionsDirty"));
+            saveBarSpacer.Bind(IsVisibleProperty, new Binding("HasUnsavedChanges"));
             options.Children.Add(saveBarSpacer);
 
             return scrollViewer;

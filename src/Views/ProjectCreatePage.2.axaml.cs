@@ -13,6 +13,7 @@ using Avalonia.Media;
 using Avalonia.Media.Imaging;
 using Avalonia.Media.Immutable;
 using CalveTro.Creator.Models;
+using CalveTro.Creator.ViewModels;
 using CalveTro.Shared.Converters;
 
 namespace CalveTro.Creator.Views;
@@ -38,11 +39,16 @@ public partial class ProjectCreatePage : UserControl
     public ProjectCreatePage()
     {
         InitializeComponent();
+        DataContextChanged += (_, _) =>
+        {
+            if (DataContext is ProjectCreatePageViewModel vm)
+                vm.PickLogoFunc = () => ImagePicker.PickLogoAsync(this);
+        };
     }
 
     private void InitializeComponent()
     {
-        AvaloniaXamlLoader.Load(this);
+        BuildLayout();
     }
 
     private static Control BuildGameCard()
@@ -118,7 +124,7 @@ public partial class ProjectCreatePage : UserControl
 
     private static Control BuildIconItem()
     {
-        // This transparent 16-pixel spacer indents nested entries and is shown only when IsNested
+        // This transparent 16-pixel spacer indents nested entries and is shown only when IsSubcategory
         // is true.
         var indent = new Rectangle
         {
@@ -126,7 +132,7 @@ public partial class ProjectCreatePage : UserControl
             Height = 1,
             Fill = new ImmutableSolidColorBrush(0x00FFFFFF)
         };
-        indent.Bind(Visual.IsVisibleProperty, new ReflectionBinding("IsNested"));
+        indent.Bind(Visual.IsVisibleProperty, new ReflectionBinding("IsSubcategory"));
 
         var icon = new Image
         {
@@ -134,7 +140,7 @@ public partial class ProjectCreatePage : UserControl
             Height = 20,
             Stretch = Stretch.Uniform
         };
-        icon.Bind(Image.SourceProperty, new ReflectionBinding("IconSource"));
+        icon.Bind(Image.SourceProperty, new ReflectionBinding("Icon"));
         RenderOptions.SetBitmapInterpolationMode(icon, BitmapInterpolationMode.HighQuality);
 
         var label = new TextBlock
@@ -162,7 +168,7 @@ public partial class ProjectCreatePage : UserControl
             Height = 16,
             Stretch = Stretch.Uniform
         };
-        icon.Bind(Image.SourceProperty, new ReflectionBinding("IconSource"));
+        icon.Bind(Image.SourceProperty, new ReflectionBinding("Icon"));
         RenderOptions.SetBitmapInterpolationMode(icon, BitmapInterpolationMode.HighQuality);
 
         var label = new TextBlock

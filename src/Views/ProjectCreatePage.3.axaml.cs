@@ -13,7 +13,7 @@ namespace CalveTro.Creator.Views;
 public partial class ProjectCreatePage : UserControl
 {
     /// <summary>
-    /// Builds one list row. The bindings set no source, so Name, HasBadge and Badge resolve against
+    /// Builds one list row. The bindings set no source, so Name, ShowsId and Id resolve against
     /// the DataContext of the item this row shows.
     /// </summary>
     private static Control BuildItemRow()
@@ -42,9 +42,9 @@ public partial class ProjectCreatePage : UserControl
             Margin = new Thickness(10, 0, 0, 0)
         };
         Grid.SetColumn(badge, 1);
-        // When HasBadge is false the hidden badge takes no space, so the Auto column shrinks to
+        // When ShowsId is false the hidden badge takes no space, so the Auto column shrinks to
         // zero and the title gets the full width.
-        badge.Bind(Visual.IsVisibleProperty, new Binding("HasBadge"));
+        badge.Bind(Visual.IsVisibleProperty, new Binding("ShowsId"));
         row.Children.Add(badge);
 
         var badgeText = new TextBlock
@@ -52,7 +52,7 @@ public partial class ProjectCreatePage : UserControl
             Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFFA8A8A8)),
             FontSize = 11
         };
-        badgeText.Bind(TextBlock.TextProperty, new Binding("Badge"));
+        badgeText.Bind(TextBlock.TextProperty, new Binding("Id"));
         badge.Child = badgeText;
 
         return row;

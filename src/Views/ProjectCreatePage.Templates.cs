@@ -36,7 +36,7 @@ public partial class ProjectCreatePage : UserControl
             HorizontalAlignment = HorizontalAlignment.Center,
             VerticalAlignment = VerticalAlignment.Center
         };
-        badgeText.Bind(TextBlock.TextProperty, new Binding("BadgeText"));
+        badgeText.Bind(TextBlock.TextProperty, new Binding("LevelText"));
 
         // MinWidth keeps short badges the same width, so the labels line up.
         Border badge = new()
@@ -48,9 +48,9 @@ public partial class ProjectCreatePage : UserControl
             Child = badgeText
         };
         badge.Bind(Border.BackgroundProperty, new Binding("BadgeBrush"));
-        // The leading "!" negates the value, so the badge is hidden whenever the item's HasIcon is
+        // The leading "!" negates the value, so the badge is hidden whenever the item's IsNone is
         // true.
-        badge.Bind(Visual.IsVisibleProperty, new Binding("!HasIcon"));
+        badge.Bind(Visual.IsVisibleProperty, new Binding("!IsNone"));
         row.Children.Add(badge);
 
         TextBlock label = new()
@@ -58,8 +58,8 @@ public partial class ProjectCreatePage : UserControl
             VerticalAlignment = VerticalAlignment.Center,
             TextTrimming = TextTrimming.CharacterEllipsis
         };
-        label.Bind(TextBlock.TextProperty, new Binding("DisplayName"));
-        label.Bind(TextBlock.ForegroundProperty, new Binding("DisplayBrush"));
+        label.Bind(TextBlock.TextProperty, new Binding("Title"));
+        label.Bind(TextBlock.ForegroundProperty, new Binding("TitleBrush"));
         row.Children.Add(label);
 
         return row;
@@ -78,7 +78,7 @@ public partial class ProjectCreatePage : UserControl
         {
             VerticalAlignment = VerticalAlignment.Center
         };
-        label.Bind(TextBlock.TextProperty, new Binding("Label"));
+        label.Bind(TextBlock.TextProperty, new Binding("Name"));
         row.Children.Add(label);
 
         TextBlock tagText = new()
@@ -86,7 +86,7 @@ public partial class ProjectCreatePage : UserControl
             Foreground = new ImmutableSolidColorBrush(0xFFA8A8A8),
             FontSize = 11
         };
-        tagText.Bind(TextBlock.TextProperty, new Binding("Tag"));
+        tagText.Bind(TextBlock.TextProperty, new Binding("Id"));
 
         Border tag = new()
         {
@@ -98,7 +98,7 @@ public partial class ProjectCreatePage : UserControl
         };
         Grid.SetColumn(tag, 1);
         // A hidden tag takes no space in the layout, which leaves the whole row to the label.
-        tag.Bind(Visual.IsVisibleProperty, new Binding("HasTag"));
+        tag.Bind(Visual.IsVisibleProperty, new Binding("ShowsId"));
         row.Children.Add(tag);
 
         return row;

@@ -46,7 +46,7 @@ namespace CalveTro.Creator.Views
             // TwoWay lets a tab clicked in the strip write ActiveTab back, and that value drives
             // which section is visible.
             tabStrip.Bind(SlideTabStrip.ActiveTabProperty, new Binding("ActiveTab") { Mode = BindingMode.TwoWay });
-            tabStrip.Bind(SlideTabStrip.ItemsSourceProperty, new Binding("Tabs"));
+            tabStrip.Bind(SlideTabStrip.ItemsSourceProperty, new Binding("TabItems"));
             root.Children.Add(tabStrip);
 
             var body = new Grid { Margin = new Thickness(0, 18, 0, 0) };
@@ -146,14 +146,14 @@ namespace CalveTro.Creator.Views
                 VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
                 HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled
             };
-            scrollViewer.Bind(Visual.IsVisibleProperty, new Binding("IsGameSelectionVisible"));
+            scrollViewer.Bind(Visual.IsVisibleProperty, new Binding("IsChooseGameActive"));
 
             var games = new ItemsControl
             {
-                ItemsPanel = new FuncTemplate<Panel>(BuildGamesPanel),
-                ItemTemplate = new FuncDataTemplate<GameEntry>(BuildGameEntryItem)
+                ItemsPanel = GamesPanelTemplate,
+                ItemTemplate = GameCardTemplate
             };
-            games.Bind(ItemsControl.ItemsSourceProperty, new Binding("Games"));
+            games.Bind(ItemsControl.ItemsSourceProperty, new Binding("AvailableGames"));
             scrollViewer.Content = games;
 
             return scrollViewer;
@@ -166,7 +166,7 @@ namespace CalveTro.Creator.Views
                 VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
                 HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled
             };
-            scrollViewer.Bind(Visual.IsVisibleProperty, new Binding("IsDetailsVisible"));
+            scrollViewer.Bind(Visual.IsVisibleProperty, new Binding("IsGeneralActive"));
 
             // This splits the width 70/30, so a 1000-pixel viewport gives the fields 700 pixels
             // and leaves 300 pixels free in the right column.
@@ -205,7 +205,7 @@ namespace CalveTro.Creator.Views
                 HorizontalAlignment = HorizontalAlignment.Stretch,
                 HorizontalContentAlignment = HorizontalAlignment.Stretch
             };
-            logoButton.Bind(Button.CommandProperty, new Binding("SelectLogoCommand"));
+            logoButton.Bind(Button.CommandProperty, new Binding("PickLogoCommand"));
             field.Children.Add(logoButton);
 
             // The 80-pixel column centres the 60-pixel preview, and the 16-pixel column is a gap
@@ -231,13 +231,13 @@ namespace CalveTro.Creator.Views
             // UniformToFill fills the 60x60 square and crops any overflow, and the preview border
             // clips it to the rounded corners.
             var logoImage = new Image { Stretch = Stretch.UniformToFill };
-            logoImage.Bind(Image.SourceProperty, new Binding("LogoImage"));
+            logoImage.Bind(Image.SourceProperty, new Binding("Logo"));
             // High-quality interpolation softens the downscaling of a large logo into the small
             // preview.
             RenderOptions.SetBitmapInterpolationMode(logoImage, BitmapInterpolationMode.HighQuality);
             // The image and the placeholder icon share one cell and use opposite null checks on
-            // LogoImage, so exactly one of them shows.
-            logoImage.Bind(Visual.IsVisibleProperty, new Binding("LogoImage") { Converter = ObjectConverters.IsNotNull });
+            // Logo, so exactly one of them shows.
+            logoImage.Bind(Visual.IsVisibleProperty, new Binding("Logo") { Converter = ObjectConverters.IsNotNull });
             previewContent.Children.Add(logoImage);
 
             var placeholderIcon = new MaterialIcon
@@ -249,7 +249,7 @@ namespace CalveTro.Creator.Views
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center
             };
-            placeholderIcon.Bind(Visual.IsVisibleProperty, new Binding("LogoImage") { Converter = ObjectConverters.IsNull });
+            placeholderIcon.Bind(Visual.IsVisibleProperty, new Binding("Logo") { Converter = ObjectConverters.IsNull });
             previewContent.Children.Add(placeholderIcon);
 
             var logoText = new StackPanel { Spacing = 4, VerticalAlignment = VerticalAlignment.Center };
@@ -294,7 +294,7 @@ namespace CalveTro.Creator.Views
             // Setting Name alone does not make a code-built control findable; registering it in
             // the page's scope lets it be looked up by that name.
             nameScope.Register("CategoriesComboBox", categoriesComboBox);
-            categoriesComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("Categories"));
+            categoriesComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("AvailableCategories"));
             categoriesComboBox.Bind(MultiComboBox.SelectedItemsProperty, new Binding("SelectedCategories"));
             BindResource(categoriesComboBox, MultiComboBox.PlaceholderTextProperty, "ProjectCreate.Categories.Placeholder");
 
@@ -313,8 +313,8 @@ namespace CalveTro.Creator.Views
 
             // Rows in the drop-down and the chosen categories in the closed box use separate
             // templates.
-            categoriesComboBox.ItemTemplate = new FuncDataTemplate<CategoryViewModel>(BuildCategoryItem);
-            categoriesComboBox.SelectedItemTemplate = new FuncDataTemplate<CategoryViewModel>(BuildSelectedCategoryItem);
+            categoriesComboBox.ItemTemplate = IconItemTemplate;
+            categoriesComboBox.SelectedItemTemplate = IconSelectionTemplate;
             field.Children.Add(categoriesComboBox);
 
             return field;
@@ -354,12 +354,12 @@ namespace CalveTro.Creator.Views
             {
                 MaxDropDownHeight = 260,
                 HorizontalAlignment = HorizontalAlignment.Stretch,
-                ItemTemplate = new FuncDataTemplate<SubscriptionTierSelectionOption>(BuildTierItem),
-                SelectionBoxItemTemplate = new FuncDataTemplate<SubscriptionTierSelectionOption>(BuildSelectedTierItem)
+                ItemTemplate = BadgeItemTemplate,
+                SelectionBoxItemTemplate = SelectedBadgeItemTemplate
             };
-            tierComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("SubscriptionTiers"));
+            tierComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("AvailableRequiredTiers"));
             // TwoWay writes the user's pick back to SelectedSubscriptionTier.
-            tierComboBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("SelectedSubscriptionTier") { Mode = BindingMode.TwoWay });
+            tierComboBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("SelectedRequiredTier") { Mode = BindingMode.TwoWay });
             field.Children.Add(tierComboBox);
 
             return field;
@@ -370,7 +370,7 @@ namespace CalveTro.Creator.Views
             // This uses the same 7*,3* split as the details grid so the forms line up, with the
             // right column holding the summary card.
             var section = new Grid { ColumnDefinitions = new ColumnDefinitions("7*,3*") };
-            section.Bind(Visual.IsVisibleProperty, new Binding("IsLicenseVisible"));
+            section.Bind(Visual.IsVisibleProperty, new Binding("IsLicenseActive"));
 
             // The two Auto rows size to their content, while the star row gives the licence text
             // box all the remaining height.
@@ -389,19 +389,19 @@ namespace CalveTro.Creator.Views
             {
                 MaxDropDownHeight = 260,
                 HorizontalAlignment = HorizontalAlignment.Stretch,
-                ItemTemplate = new FuncDataTemplate<LicenseOption>(BuildLicenseItem),
-                SelectionBoxItemTemplate = new FuncDataTemplate<LicenseOption>(BuildSelectedLicenseItem)
+                ItemTemplate = TaggedItemTemplate,
+                SelectionBoxItemTemplate = new FuncDataTemplate<object>((_, _) => BuildItemRow())
             };
-            licenseComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("Licenses"));
+            licenseComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("AvailableLicenses"));
             // TwoWay writes the chosen licence back to SelectedLicense, and that choice drives
-            // RequiresCopyright, IsCustomLicense and the summary bindings.
+            // AreCopyrightFieldsVisible, IsCustomLicenseSelected and the summary bindings.
             licenseComboBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("SelectedLicense") { Mode = BindingMode.TwoWay });
             licenseField.Children.Add(licenseComboBox);
             form.Children.Add(licenseField);
 
             var copyright = new Grid { ColumnDefinitions = new ColumnDefinitions("*,16,*") };
             Grid.SetRow(copyright, 1);
-            copyright.Bind(Visual.IsVisibleProperty, new Binding("RequiresCopyright"));
+            copyright.Bind(Visual.IsVisibleProperty, new Binding("AreCopyrightFieldsVisible"));
             form.Children.Add(copyright);
 
             var holderField = new StackPanel { Spacing = 4 };
@@ -431,18 +431,18 @@ namespace CalveTro.Creator.Views
             content.Children.Add(CreateSectionHeader("ProjectCreate.Field.LicenseContent"));
 
             // The read-only box and the editable box occupy the same row, and only one is visible,
-            // depending on IsCustomLicense. A predefined licence therefore shows fixed text, while
-            // a custom licence edits CustomLicenseText.
+            // depending on IsCustomLicenseSelected. A predefined licence therefore shows fixed text, while
+            // a custom licence edits CustomLicenseContent.
             var licenseText = CreateLicenseTextBox();
-            licenseText.Bind(TextBox.TextProperty, new Binding("LicenseText"));
+            licenseText.Bind(TextBox.TextProperty, new Binding("DisplayedLicenseContent"));
             // Read-only keeps the user from editing the text of a predefined licence in place.
             licenseText.IsReadOnly = true;
-            licenseText.Bind(Visual.IsVisibleProperty, new Binding("!IsCustomLicense"));
+            licenseText.Bind(Visual.IsVisibleProperty, new Binding("!IsCustomLicenseSelected"));
             content.Children.Add(licenseText);
 
             var customLicenseText = CreateLicenseTextBox();
-            customLicenseText.Bind(TextBox.TextProperty, CreateTwoWayBinding("CustomLicenseText"));
-            customLicenseText.Bind(Visual.IsVisibleProperty, new Binding("IsCustomLicense"));
+            customLicenseText.Bind(TextBox.TextProperty, CreateTwoWayBinding("CustomLicenseContent"));
+            customLicenseText.Bind(Visual.IsVisibleProperty, new Binding("IsCustomLicenseSelected"));
             content.Children.Add(customLicenseText);
 
             var summaryCard = new Border
@@ -453,7 +453,7 @@ namespace CalveTro.Creator.Views
             Grid.SetColumn(summaryCard, 1);
             summaryCard.Classes.Add("LicenseSummaryCard");
             // The summary card is hidden whenever HasLicenseSummary is false.
-            summaryCard.Bind(Visual.IsVisibleProperty, new Binding("HasLicenseSummary"));
+            summaryCard.Bind(Visual.IsVisibleProperty, new Binding("IsLicenseSummaryVisible"));
             section.Children.Add(summaryCard);
 
             var summaryPanel = new StackPanel { Spacing = 8 };
@@ -475,7 +475,7 @@ namespace CalveTro.Creator.Views
                 LineHeight = 18,
                 TextWrapping = TextWrapping.Wrap
             };
-            summaryText.Bind(TextBlock.TextProperty, new Binding("LicenseSummary"));
+            summaryText.Bind(TextBlock.TextProperty, new Binding("DisplayedLicenseSummary"));
             summaryPanel.Children.Add(summaryText);
 
             var summaryNotice = new TextBlock

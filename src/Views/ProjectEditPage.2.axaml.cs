@@ -7,7 +7,8 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings;
 using Avalonia.Media;
 using Avalonia.Media.Immutable;
-using CalveTro.Creator.Models.Pages;
+using CalveTro.Creator.Models;
+using CalveTro.Creator.ViewModels;
 
 namespace CalveTro.Creator.Views;
 
@@ -16,11 +17,10 @@ public partial class ProjectEditPage : UserControl
     private partial class XamlClosure_6
     {
         /// <summary>
-        /// The getter casts its source to ProjectEditPageModel, so each binding here only works
-        /// with that model as the DataContext. The setter is null, so these bindings only read from
-        /// the model.
+        /// The getter casts its source to TModel, so each binding here only works with that item
+        /// type as the DataContext. The setter is null, so these bindings only read from the item.
         /// </summary>
-        private static CompiledBinding ModelBinding<T>(string name, Func<ProjectEditPageModel, T> getter, bool negate = false)
+        private static CompiledBinding ModelBinding<TModel, T>(string name, Func<TModel, T> getter, bool negate = false)
         {
             var builder = new CompiledBindingPathBuilder();
             // Not is added before the property step, matching the "!Property" path form, so the
@@ -31,7 +31,7 @@ public partial class ProjectEditPage : UserControl
             }
 
             builder = builder.Property(
-                new ClrPropertyInfo(name, o => getter((ProjectEditPageModel)o), null, typeof(T)),
+                new ClrPropertyInfo(name, o => getter((TModel)o), null, typeof(T)),
                 PropertyInfoAccessorFactory.CreateInpcPropertyAccessor);
             return new CompiledBinding(builder.Build());
         }
@@ -57,15 +57,15 @@ public partial class ProjectEditPage : UserControl
             };
             panel.Children.Add(statusBadge);
             statusBadge.Bind(Border.BackgroundProperty,
-                ModelBinding(nameof(ProjectEditPageModel.StatusBackground), m => m.StatusBackground));
+                ModelBinding(nameof(SubscriptionTierSelectionOption.BadgeBrush), (SubscriptionTierSelectionOption m) => m.BadgeBrush));
             // The badge shows only while IsStatusMessageProgress is false.
             statusBadge.Bind(Visual.IsVisibleProperty,
-                ModelBinding(nameof(ProjectEditPageModel.IsStatusMessageProgress), m => m.IsStatusMessageProgress, negate: true));
+                ModelBinding(nameof(SubscriptionTierSelectionOption.IsNone), (SubscriptionTierSelectionOption m) => m.IsNone, negate: true));
 
             var statusText = new TextBlock();
             statusBadge.Child = statusText;
             statusText.Bind(TextBlock.TextProperty,
-                ModelBinding(nameof(ProjectEditPageModel.StatusMessage), m => m.StatusMessage));
+                ModelBinding(nameof(SubscriptionTierSelectionOption.LevelText), (SubscriptionTierSelectionOption m) => m.LevelText));
             // The 0xFF in the top byte makes the colour fully opaque (ARGB).
             statusText.Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFF1F1F23));
             statusText.FontSize = 11.0;
@@ -76,9 +76,9 @@ public partial class ProjectEditPage : UserControl
             var lastUpdateText = new TextBlock();
             panel.Children.Add(lastUpdateText);
             lastUpdateText.Bind(TextBlock.TextProperty,
-                ModelBinding(nameof(ProjectEditPageModel.FileLastUpdateFormatted), m => m.FileLastUpdateFormatted));
+                ModelBinding(nameof(SubscriptionTierSelectionOption.Title), (SubscriptionTierSelectionOption m) => m.Title));
             lastUpdateText.Bind(TextBlock.ForegroundProperty,
-                ModelBinding(nameof(ProjectEditPageModel.ProjectListForeground), m => m.ProjectListForeground));
+                ModelBinding(nameof(SubscriptionTierSelectionOption.TitleBrush), (SubscriptionTierSelectionOption m) => m.TitleBrush));
             lastUpdateText.VerticalAlignment = VerticalAlignment.Center;
             lastUpdateText.TextTrimming = TextTrimming.CharacterEllipsis;
 
@@ -96,7 +96,7 @@ public partial class ProjectEditPage : UserControl
             // With no column set, the header stays in column 0.
             grid.Children.Add(headerText);
             headerText.Bind(TextBlock.TextProperty,
-                ModelBinding(nameof(ProjectEditPageModel.ProjectListHeaderText), m => m.ProjectListHeaderText));
+                ModelBinding(nameof(LicenseOption.Name), (LicenseOption m) => m.Name));
             headerText.VerticalAlignment = VerticalAlignment.Center;
 
             var unsavedBadge = new Border();
@@ -108,12 +108,12 @@ public partial class ProjectEditPage : UserControl
             // The left margin of 10 keeps the badge apart from the header text.
             unsavedBadge.Margin = new Thickness(10.0, 0.0, 0.0, 0.0);
             unsavedBadge.Bind(Visual.IsVisibleProperty,
-                ModelBinding(nameof(ProjectEditPageModel.ProjectListUnsavedVisibility), m => m.ProjectListUnsavedVisibility));
+                ModelBinding(nameof(LicenseOption.ShowsId), (LicenseOption m) => m.ShowsId));
 
             var unsavedText = new TextBlock();
             unsavedBadge.Child = unsavedText;
             unsavedText.Bind(TextBlock.TextProperty,
-                ModelBinding(nameof(ProjectEditPageModel.ProjectListUnsavedIndicatorText), m => m.ProjectListUnsavedIndicatorText));
+                ModelBinding(nameof(LicenseOption.Id), (LicenseOption m) => m.Id));
             unsavedText.Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFFA8A8A8));
             unsavedText.FontSize = 11.0;
 
@@ -133,7 +133,7 @@ public partial class ProjectEditPage : UserControl
             var headerText = new TextBlock();
             grid.Children.Add(headerText);
             headerText.Bind(TextBlock.TextProperty,
-                ModelBinding(nameof(ProjectEditPageModel.ProjectListHeaderText), m => m.ProjectListHeaderText));
+                ModelBinding(nameof(LicenseOption.Name), (LicenseOption m) => m.Name));
             headerText.VerticalAlignment = VerticalAlignment.Center;
 
             var unsavedBadge = new Border();
@@ -144,12 +144,12 @@ public partial class ProjectEditPage : UserControl
             unsavedBadge.Padding = new Thickness(6.0, 2.0, 6.0, 2.0);
             unsavedBadge.Margin = new Thickness(10.0, 0.0, 0.0, 0.0);
             unsavedBadge.Bind(Visual.IsVisibleProperty,
-                ModelBinding(nameof(ProjectEditPageModel.ProjectListUnsavedVisibility), m => m.ProjectListUnsavedVisibility));
+                ModelBinding(nameof(LicenseOption.ShowsId), (LicenseOption m) => m.ShowsId));
 
             var unsavedText = new TextBlock();
             unsavedBadge.Child = unsavedText;
             unsavedText.Bind(TextBlock.TextProperty,
-                ModelBinding(nameof(ProjectEditPageModel.ProjectListUnsavedIndicatorText), m => m.ProjectListUnsavedIndicatorText));
+                ModelBinding(nameof(LicenseOption.Id), (LicenseOption m) => m.Id));
             unsavedText.Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFFA8A8A8));
             unsavedText.FontSize = 11.0;
 

@@ -46,9 +46,9 @@ public partial class ProjectEditPage : UserControl
         {
             Stretch = Stretch.UniformToFill
         };
-        logo.Bind(Image.SourceProperty, new Binding("Logo"));
+        logo.Bind(Image.SourceProperty, new Binding("LogoSource"));
         RenderOptions.SetBitmapInterpolationMode(logo, BitmapInterpolationMode.HighQuality);
-        logo.Bind(Visual.IsVisibleProperty, new Binding("Logo") { Converter = ObjectConverters.IsNotNull });
+        logo.Bind(Visual.IsVisibleProperty, new Binding("LogoSource") { Converter = ObjectConverters.IsNotNull });
         logoGrid.Children.Add(logo);
 
         var logoSkeleton = new Skeleton
@@ -69,7 +69,7 @@ public partial class ProjectEditPage : UserControl
             HorizontalAlignment = HorizontalAlignment.Center,
             VerticalAlignment = VerticalAlignment.Center
         };
-        logoPlaceholder.Bind(Visual.IsVisibleProperty, new Binding("ShowLogoPlaceholder"));
+        logoPlaceholder.Bind(Visual.IsVisibleProperty, new Binding("IsLogoLoadFailed"));
         logoGrid.Children.Add(logoPlaceholder);
 
         // MaxHeight 76 stops many wrapped tag rows from growing the card taller.
@@ -93,18 +93,18 @@ public partial class ProjectEditPage : UserControl
         details.Children.Add(author);
 
         var tags = new ItemsControl();
-        tags.Bind(ItemsControl.ItemsSourceProperty, new Binding("Tags"));
+        tags.Bind(ItemsControl.ItemsSourceProperty, new Binding("AdaptedVersions"));
         tags.VerticalAlignment = VerticalAlignment.Center;
         tags.ItemsPanel = new FuncTemplate<Panel?>(BuildDependencyTagsPanel);
         // Both template arguments are ignored, and a new tag control is built for every item.
-        tags.ItemTemplate = new FuncDataTemplate<object>((_, _) => BuildDependencyTag());
+        tags.ItemTemplate = new FuncDataTemplate<object>((_, _) => BuildDependencyVersionTag());
         details.Children.Add(tags);
 
         var removeButton = new Button();
         removeButton.Classes.Add("DependencyDeleteButton");
         removeButton.Classes.Add("Danger");
-        removeButton.Bind(Button.CommandProperty, new Binding("RemoveCommand"));
-        removeButton.Bind(Visual.IsVisibleProperty, new Binding("CanRemove"));
+        removeButton.Bind(Button.CommandProperty, new Binding("DeleteCommand"));
+        removeButton.Bind(Visual.IsVisibleProperty, new Binding("CanDelete"));
         // Theme and tooltip are looked up as resource observables, so they resolve once the button
         // is in the tree and follow later resource changes.
         removeButton.Bind(StyledElement.ThemeProperty, removeButton.GetResourceObservable("SolidButton"));

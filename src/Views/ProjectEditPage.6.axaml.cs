@@ -11,7 +11,6 @@ using Avalonia.Interactivity;
 using Ursa.Controls;
 using Avalonia.Markup.Xaml;
 using Avalonia.Layout;
-using CalveTro.Creator.Controls;
 using Avalonia.Media;
 using Avalonia.Media.TextFormatting;
 using Avalonia.Platform.Storage;
@@ -29,10 +28,11 @@ public partial class ProjectEditPage : UserControl
     public ProjectEditPage()
     {
         InitializeComponent();
+        WireTemplatesAndCallbacks();
     }
 
     public static readonly RoutedEvent<RoutedEventArgs> DeliveryGuideIndexChangedEvent =
-    RoutedEvent.Register<ProjectEditPage, RoutedEventArgs>(nameof(DeliveryGuideIndexChanged), RoutingStrategies.Bubble);
+    RoutedEvent.Register<ProjectEditPage, RoutedEventArgs>("DeliveryGuideIndexChanged", RoutingStrategies.Bubble);
 
     /// <summary>
     /// The bindings carry no source and resolve by name against the row's DataContext.
@@ -97,35 +97,35 @@ public partial class ProjectEditPage : UserControl
         var badgeText = new TextBlock();
         badge.Child = badgeText;
         badgeText.Classes.Add("ReleaseTypeBadgeText");
-        badgeText.Bind(TextBlock.TextProperty, new Binding("ReleaseTypeName"));
+        badgeText.Bind(TextBlock.TextProperty, new Binding("TypeBadge"));
 
         var versionText = new TextBlock();
         typePanel.Children.Add(versionText);
         versionText.Classes.Add("DataTableCell");
-        versionText.Bind(TextBlock.TextProperty, new Binding("Version"));
+        versionText.Bind(TextBlock.TextProperty, new Binding("VersionName"));
         versionText.Margin = new Thickness(0, 0, 0, 0);
 
         var dateText = new TextBlock();
         cellGrid.Children.Add(dateText);
         Grid.SetColumn(dateText, 1);
         dateText.Classes.Add("DataTableCell");
-        dateText.Bind(TextBlock.TextProperty, new Binding("DateText"));
+        dateText.Bind(TextBlock.TextProperty, new Binding("FormattedUpdated"));
         dateText.Margin = new Thickness(12, 0, 12, 0);
 
         var tagsList = new ItemsControl();
         cellGrid.Children.Add(tagsList);
         Grid.SetColumn(tagsList, 2);
-        tagsList.Bind(ItemsControl.ItemsSourceProperty, new Binding("Tags"));
+        tagsList.Bind(ItemsControl.ItemsSourceProperty, new Binding("GameVersionTags"));
         tagsList.Margin = new Thickness(12, 0, 12, 0);
         tagsList.VerticalAlignment = VerticalAlignment.Center;
-        tagsList.ItemsPanel = BuildReleaseTagsPanel();
-        tagsList.ItemTemplate = BuildReleaseTagTemplate();
+        tagsList.ItemsPanel = DependencyVersionsPanelTemplate;
+        tagsList.ItemTemplate = DependencyVersionTagTemplate;
 
         var sizeText = new TextBlock();
         cellGrid.Children.Add(sizeText);
         Grid.SetColumn(sizeText, 3);
         sizeText.Classes.Add("DataTableCell");
-        sizeText.Bind(TextBlock.TextProperty, new Binding("SizeText"));
+        sizeText.Bind(TextBlock.TextProperty, new Binding("FormattedDownloads"));
         sizeText.Margin = new Thickness(12, 0, 12, 0);
 
         var downloadButton = new Button();
@@ -153,7 +153,7 @@ public partial class ProjectEditPage : UserControl
         deleteButton.Classes.Add("Danger");
         deleteButton.Bind(Button.CommandProperty, new Binding("DeleteCommand"));
         // Delete is shown only while CanDelete is true.
-        deleteButton.Bind(Visual.IsVisibleProperty, new Binding("CanDelete"));
+        deleteButton.Bind(Visual.IsVisibleProperty, new Binding("CanModifyRelease"));
         deleteButton.HorizontalAlignment = HorizontalAlignment.Right;
         deleteButton.VerticalAlignment = VerticalAlignment.Center;
         deleteButton.Margin = new Thickness(0, 0, 12, 0);

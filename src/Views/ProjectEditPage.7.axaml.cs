@@ -3,18 +3,12 @@ using Avalonia.Controls;
 using Avalonia.Input;
 using Avalonia.Interactivity;
 using CommunityToolkit.Mvvm.Input;
-using CalveTro.Creator.Core;
 using CalveTro.Creator.ViewModels;
 
 namespace CalveTro.Creator.Views;
 
 public partial class ProjectEditPage : UserControl
 {
-    public ProjectEditPage()
-    {
-        InitializeComponent();
-    }
-
     public IRelayCommand<string>? SelectMenuItemCommand
     {
         get => GetValue(SelectMenuItemCommandProperty);

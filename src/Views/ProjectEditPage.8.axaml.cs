@@ -17,11 +17,6 @@ namespace CalveTro.Creator.Views;
 
 public partial class ProjectEditPage : UserControl
 {
-    public ProjectEditPage()
-    {
-        InitializeComponent();
-    }
-
     /// <summary>
     /// Bindings resolve against the row's DataContext, a search result item. The divider sits
     /// outside the button, so it is not part of the clickable area.
@@ -66,12 +61,12 @@ public partial class ProjectEditPage : UserControl
 
         var logoImage = new Image();
         logoContent.Children.Add(logoImage);
-        logoImage.Bind(Image.SourceProperty, new Binding("Logo"));
+        logoImage.Bind(Image.SourceProperty, new Binding("LogoSource"));
         logoImage.Stretch = Stretch.UniformToFill;
         RenderOptions.SetBitmapInterpolationMode(logoImage, BitmapInterpolationMode.HighQuality);
-        // The image hides while Logo is null, so the skeleton or placeholder icon underneath can
+        // The image hides while LogoSource is null, so the skeleton or placeholder icon underneath can
         // show in its place.
-        logoImage.Bind(Visual.IsVisibleProperty, new Binding("Logo") { Converter = ObjectConverters.IsNotNull });
+        logoImage.Bind(Visual.IsVisibleProperty, new Binding("LogoSource") { Converter = ObjectConverters.IsNotNull });
 
         var logoSkeleton = new Skeleton
         {
@@ -92,16 +87,16 @@ public partial class ProjectEditPage : UserControl
             VerticalAlignment = VerticalAlignment.Center
         };
         // The icon is added last in logoContent so it draws above the image. Its visibility comes
-        // from ShowLogoPlaceholder, not from Logo being null.
+        // from IsLogoLoadFailed, not from LogoSource being null.
         logoContent.Children.Add(placeholderIcon);
-        placeholderIcon.Bind(Visual.IsVisibleProperty, new Binding("ShowLogoPlaceholder"));
+        placeholderIcon.Bind(Visual.IsVisibleProperty, new Binding("IsLogoLoadFailed"));
 
         // The badge goes in logoHost rather than inside the frame, and is added after it, so it
         // draws on top of the logo, skeleton and placeholder alike.
         var addedBadge = new Border();
         logoHost.Children.Add(addedBadge);
         addedBadge.Classes.Add("DependencyAddedBadge");
-        addedBadge.Bind(Visual.IsVisibleProperty, new Binding("IsAdded"));
+        addedBadge.Bind(Visual.IsVisibleProperty, new Binding("IsDependencyAdded"));
         addedBadge.Child = new MaterialIcon
         {
             Kind = MaterialIconKind.Check,
@@ -145,11 +140,11 @@ public partial class ProjectEditPage : UserControl
         var tagsList = new ItemsControl();
         Grid.SetColumn(tagsList, 1);
         infoGrid.Children.Add(tagsList);
-        tagsList.Bind(ItemsControl.ItemsSourceProperty, new Binding("Tags"));
+        tagsList.Bind(ItemsControl.ItemsSourceProperty, new Binding("AdaptedVersions"));
         tagsList.VerticalAlignment = VerticalAlignment.Center;
         tagsList.ItemsPanel = new FuncTemplate<Panel?>(BuildDependencyTagsPanel);
         // The item argument is unused; each tag view picks up its tag through its DataContext.
-        tagsList.ItemTemplate = new FuncDataTemplate<object>((_, _) => BuildDependencyTagItem());
+        tagsList.ItemTemplate = new FuncDataTemplate<object>((_, _) => CreateDependencyVersionTag());
 
         var divider = new Border();
         divider.Classes.Add("DataTableRowDivider");

@@ -32,7 +32,7 @@ public partial class ProjectEditPage : UserControl
         var indent = new Rectangle { Width = 16, Height = 1, Fill = Brushes.Transparent };
         // Shown only for child items, adding a 16-pixel indent. The 1-pixel height keeps it from
         // affecting row height.
-        indent.Bind(Visual.IsVisibleProperty, new Binding("IsChild"));
+        indent.Bind(Visual.IsVisibleProperty, new Binding("IsSubcategory"));
         panel.Children.Add(indent);
 
         var icon = new Image { Width = 20, Height = 20, Stretch = Stretch.Uniform };
@@ -77,8 +77,8 @@ public partial class ProjectEditPage : UserControl
             Padding = new Thickness(4, 0, 4, 0)
         };
         badge.Bind(Border.BackgroundProperty, new Binding("BadgeBrush"));
-        // The "!" negates HideBadge, so the badge is hidden when HideBadge is true.
-        badge.Bind(Visual.IsVisibleProperty, new Binding("!HideBadge"));
+        // The "!" negates IsNone, so the badge is hidden for the "None" option.
+        badge.Bind(Visual.IsVisibleProperty, new Binding("!IsNone"));
 
         var badgeText = new TextBlock
         {
@@ -88,7 +88,7 @@ public partial class ProjectEditPage : UserControl
             HorizontalAlignment = HorizontalAlignment.Center,
             VerticalAlignment = VerticalAlignment.Center
         };
-        badgeText.Bind(TextBlock.TextProperty, new Binding("BadgeText"));
+        badgeText.Bind(TextBlock.TextProperty, new Binding("LevelText"));
         badge.Child = badgeText;
         panel.Children.Add(badge);
 
@@ -97,8 +97,8 @@ public partial class ProjectEditPage : UserControl
             VerticalAlignment = VerticalAlignment.Center,
             TextTrimming = TextTrimming.CharacterEllipsis
         };
-        label.Bind(TextBlock.TextProperty, new Binding("Label"));
-        label.Bind(TextBlock.ForegroundProperty, new Binding("LabelBrush"));
+        label.Bind(TextBlock.TextProperty, new Binding("Title"));
+        label.Bind(TextBlock.ForegroundProperty, new Binding("TitleBrush"));
         panel.Children.Add(label);
 
         return panel;

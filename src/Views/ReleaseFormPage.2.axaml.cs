@@ -27,17 +27,17 @@ public partial class ReleaseFormPage : UserControl
 
             var description = new TextBlock();
             root.Children.Add(description);
-            description.Bind(TextBlock.TextProperty, new Binding("Description"));
-            // Hidden when null or empty, so a blank description takes no space.
-            description.Bind(Visual.IsVisibleProperty, new Binding("Description") { Converter = StringConverters.IsNotNullOrEmpty });
+            description.Bind(TextBlock.TextProperty, new Binding("DetailText"));
+            // Hidden when null or empty, so a blank detail takes no space.
+            description.Bind(Visual.IsVisibleProperty, new Binding("DetailText") { Converter = StringConverters.IsNotNullOrEmpty });
             description.FontSize = 11.0;
             description.Foreground = new ImmutableSolidColorBrush(0xFFA8A8A8u);
             description.TextWrapping = TextWrapping.Wrap;
 
             var status = new TextBlock();
             root.Children.Add(status);
-            status.Bind(TextBlock.TextProperty, new Binding("Status"));
-            status.Bind(Visual.IsVisibleProperty, new Binding("Status") { Converter = StringConverters.IsNotNullOrEmpty });
+            status.Bind(TextBlock.TextProperty, new Binding("ElapsedTimeText"));
+            status.Bind(Visual.IsVisibleProperty, new Binding("ElapsedTimeText") { Converter = StringConverters.IsNotNullOrEmpty });
             status.FontSize = 11.0;
             status.Foreground = new ImmutableSolidColorBrush(0xFF8A8A8Au);
 

@@ -3,7 +3,9 @@ using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using Avalonia.Controls.Templates;
 using Avalonia.Data;
+using Avalonia.Data.Converters;
 using Avalonia.Input;
+using Avalonia.Input.Platform;
 using Avalonia.Interactivity;
 using Avalonia.Layout;
 using Avalonia.Media;
@@ -48,6 +50,21 @@ public partial class ReleaseFormPage : UserControl
     public ReleaseFormPage()
     {
         InitializeComponent();
+        // XAML cannot reach these internal templates, so they are handed to the named controls here.
+        RepositoryOptionsList.ItemsPanel = OptionsPanelTemplate;
+        RepositoryOptionsList.ItemTemplate = RepositoryOptionTemplate;
+        GameVersionsComboBox.ItemTemplate = GameVersionItemTemplate;
+        GameVersionsComboBox.SelectedItemTemplate = GameVersionSelectionTemplate;
+        ReleaseTypeComboBox.ItemTemplate = ReleaseTypeComboBox.SelectionBoxItemTemplate = LabelItemTemplate;
+        SubmitStepsTimeline.DescriptionTemplate = new FuncDataTemplate<object>((_, _) => (Control)StatusTemplate.Build(null!));
+        DataContextChanged += (_, _) =>
+        {
+            if (DataContext is not ReleaseFormPageViewModel vm)
+                return;
+            vm.PickRepositoryFolderFunc = () => ImagePicker.PickFolderAsync(this);
+            vm.PickPackageSavePathFunc = name => ImagePicker.PickZipSavePathAsync(this, name);
+            vm.CopyTextFunc = text => TopLevel.GetTopLevel(this)!.Clipboard!.SetTextAsync(text);
+        };
     }
 
     private static Control BuildRepositoryOption()
@@ -123,7 +140,7 @@ public partial class ReleaseFormPage : UserControl
         };
         Grid.SetColumn(removeButton, 2);
         removeButton.Classes.Add("RepositoryActionButton");
-        removeButton.Bind(Button.CommandProperty, new Binding("RemoveCommand"));
+        removeButton.Bind(Button.CommandProperty, new Binding("DeleteCommand"));
         removeButton.Bind(AppToolTip.TipProperty, removeButton.GetResourceObservable("ReleaseForm.RepositoryFolder.Delete"));
         layout.Children.Add(removeButton);
 
@@ -133,10 +150,10 @@ public partial class ReleaseFormPage : UserControl
     private static Control BuildGameVersionItem()
     {
         var text = new TextBlock();
-        text.Bind(TextBlock.TextProperty, new Binding("DisplayName"));
-        text.BindClass("GameVersionHeader", new Binding("IsHeader"), null);
-        // The format turns Indent into a left-only margin; an Indent of 12 gives "12,0,0,0".
-        text.Bind(Layoutable.MarginProperty, new Binding("Indent") { StringFormat = "{0},0,0,0" });
+        text.Bind(TextBlock.TextProperty, new Binding("Name"));
+        text.BindClass("GameVersionHeader", new Binding("IsGroupHeader"), null);
+        // The converter turns Indent into a left-only margin; an Indent of 12 gives "12,0,0,0".
+        text.Bind(Layoutable.MarginProperty, new Binding("Indent") { Converter = new FuncValueConverter<int, Thickness>(i => new Thickness(i, 0, 0, 0)) });
         return text;
     }
 
@@ -146,7 +163,7 @@ public partial class ReleaseFormPage : UserControl
     private static Control BuildGameVersionSelection()
     {
         var text = new TextBlock();
-        text.Bind(TextBlock.TextProperty, new Binding("DisplayName"));
+        text.Bind(TextBlock.TextProperty, new Binding("Name"));
         return text;
     }
 

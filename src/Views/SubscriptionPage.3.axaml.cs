@@ -15,10 +15,4 @@ public partial class SubscriptionPage : UserControl
         Columns = 3,
         ColumnSpacing = 12
     });
-
-    public SubscriptionPage()
-    {
-        // Builds the controls declared in the XAML; named controls stay null until this call runs.
-        InitializeComponent();
-    }
 }

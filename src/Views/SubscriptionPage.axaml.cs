@@ -1,10 +1,13 @@
 using Avalonia.Controls;
+using Avalonia.Controls.Templates;
 using Avalonia.Input;
+using Avalonia.Markup.Xaml;
 using Avalonia.Interactivity;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
 using CalveTro.Creator.ViewModels;
 using CalveTro.Shared.Controls;
+using CompiledAvaloniaXaml;
 using System;
 using System.Linq;
 
@@ -14,7 +17,7 @@ public partial class SubscriptionPage : UserControl
 {
     private const double MinTierCardsWidth = 834;
     private const double MaxTierCardsWidth = 1134;
-    private const double MinTierCardsHeight = 550;
+    public const double MinTierCardsHeight = 550;
     private const double MaxTierCardsHeight = 780;
     private const double TierCardsViewportHeightRatio = 0.9;
     private bool _isInitialLayoutComplete;
@@ -28,12 +31,22 @@ public partial class SubscriptionPage : UserControl
 
     public SubscriptionPage()
     {
-        InitializeComponent(true);
+        // Builds the controls declared in the XAML; named controls stay null until this call runs.
+        InitializeComponent();
+        TierCardsItems.ItemsPanel = PlansItemsPanel;
+        TierCardsItems.ItemTemplate = new FuncDataTemplate<SubscriptionTierCardViewModel>((_, _) =>
+            (Control)XamlClosure_9.Build_2(new XamlIlContext.Context<SubscriptionPage>(null, null, null) { RootObject = this }));
+        // Cards built after the first layout (a load, Save, Discard or Refresh) get their height too.
+        TierCardsItems.ContainerPrepared += (_, _) => Dispatcher.UIThread.Post(UpdateTierCardsLayout, DispatcherPriority.Loaded);
         // Posting at Loaded priority defers sizing until after the first layout pass, when Bounds
         // hold real sizes.
         Loaded += (_, _) => Dispatcher.UIThread.Post(CompleteInitialLayout, DispatcherPriority.Loaded);
         TierCardsScrollViewer.SizeChanged += (_, _) => UpdateTierCardsLayout();
     }
+
+    /// <summary>The context the tier card builds in; its root is the page that owns the card's click handlers.</summary>
+    private static XamlIlContext.Context<SubscriptionPage> CreateContext(IServiceProvider e) =>
+        new(e, null, null) { RootObject = (SubscriptionPage)((IRootObjectProvider)e.GetService(typeof(IRootObjectProvider))!).RootObject };
 
     private void CompleteInitialLayout()
     {

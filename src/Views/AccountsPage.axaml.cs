@@ -1,0 +1,11 @@
+using Avalonia.Controls;
+
+namespace CalveTro.Creator.Views;
+
+public partial class AccountsPage : UserControl
+{
+    public AccountsPage()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,11 @@
+using Avalonia.Controls;
+
+namespace CalveTro.Creator.Views;
+
+public partial class LoginWindow : Window
+{
+    public LoginWindow()
+    {
+        InitializeComponent();
+    }
+}

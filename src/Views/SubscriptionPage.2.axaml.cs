@@ -1,7 +1,0 @@
-using Avalonia.Controls;
-
-namespace CalveTro.Creator.Views;
-
-public partial class SubscriptionPage : UserControl
-{
-}
