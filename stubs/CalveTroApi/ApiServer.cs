@@ -46,6 +46,7 @@ internal sealed class ApiState
     private readonly Dictionary<long, List<Release>> _releases = [];
     private readonly Dictionary<long, long> _reservedFiles = [];
     private readonly Dictionary<long, List<SubscriptionTier>> _tiers = [];
+    private string? _latestScene;
     private long _nextProjectId = 200000000, _nextFileId = 5000, _nextReleaseId = 1, _nextTierId = 10;
 
     private readonly List<CategoryOption> _categories =
@@ -138,6 +139,7 @@ internal sealed class ApiState
         {
             var scene = Guid.NewGuid().ToString("N");
             _scenes[scene] = null;
+            _latestScene = scene;
             using var qr = QRCodeGenerator.GenerateQrCode($"calvetro://login/{scene}", QRCodeGenerator.ECCLevel.M);
             var png = new PngByteQRCode(qr).GetGraphic(8);
             return Envelope(new { scene, image = "data:image/png;base64," + Convert.ToBase64String(png) });
@@ -146,8 +148,11 @@ internal sealed class ApiState
             _scenes.TryGetValue(scene, out var token)
                 ? Envelope(new { status = token is null ? "WAITING" : "CONFIRMED", token })
                 : Fail(404, "Unknown QR code."));
+        // "latest" confirms the most recently issued code, for manual runs.
         api.MapPost("/auth/qr/{scene}/confirm", (string scene, string? user) =>
         {
+            if (scene == "latest")
+                scene = _latestScene ?? "";
             var account = _users.FirstOrDefault(u => u.UserName == (user ?? "creator"));
             if (account is null || !_scenes.ContainsKey(scene))
                 return Fail(404, "Unknown QR code or user.");
