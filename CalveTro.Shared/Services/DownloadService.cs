@@ -166,7 +166,7 @@ public partial class DownloadItem(string filePath) : ObservableObject
         Progress = 100;
         SizeText = FormatSize(new FileInfo(FilePath).Length);
         SpeedText = "";
-        StatusText = DateTime.Now.ToString("g");
+        StatusText = DateTime.Now.ToString("HH:mm");
     }
 
     internal void Fail(string message)

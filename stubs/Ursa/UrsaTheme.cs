@@ -61,7 +61,7 @@ public class UrsaTheme : Styles
 
     private static IControlTemplate MultiComboBoxTemplate() => new FuncControlTemplate<MultiComboBox>((box, scope) =>
     {
-        var chosen = new ItemsControl { ItemsPanel = new FuncTemplate<Panel?>(() => new WrapPanel()) };
+        var chosen = new ItemsControl { ItemsPanel = new FuncTemplate<Panel?>(() => new WrapPanel { ItemSpacing = 10 }) };
         chosen[!ItemsControl.ItemsSourceProperty] = box[!MultiComboBox.SelectedItemsProperty];
         chosen[!ItemsControl.ItemTemplateProperty] = box[!MultiComboBox.SelectedItemTemplateProperty];
         var placeholder = new TextBlock { Opacity = 0.5, VerticalAlignment = VerticalAlignment.Center };
