@@ -374,10 +374,16 @@ public partial class ProjectCreatePageViewModel : ViewModelBase
 
     private void RebuildCategories()
     {
+        // The chosen categories are carried over to the new items by id.
+        var selectedIds = SelectedCategories.OfType<CategoryViewModel>().Select(category => category.Id).ToHashSet();
         AvailableCategories.Clear();
+        SelectedCategories.Clear();
         foreach (var option in CategoryStore.GetCategories())
         {
-            AvailableCategories.Add(new CategoryViewModel(option, LoadCategoryIcon(option.Id)));
+            var category = new CategoryViewModel(option, LoadCategoryIcon(option.Id));
+            AvailableCategories.Add(category);
+            if (selectedIds.Contains(option.Id))
+                SelectedCategories.Add(category);
         }
     }
 

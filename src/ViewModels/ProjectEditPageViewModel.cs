@@ -386,6 +386,7 @@ public partial class ProjectEditPageViewModel : ViewModelBase
     private void OnCultureChanged(object? sender, EventArgs e)
     {
         RebuildTabHeaders();
+        RebuildRequiredTiers(SelectedRequiredTier?.Id ?? _originalRequiredTierId);
         // Only the overlay text that is currently in use is re-localized. The other one is set
         // when it is next shown.
         if (_isLoadingMoreReleases)

@@ -11,13 +11,6 @@ namespace CalveTro.Creator.Tests;
 
 public class SignInTests
 {
-    private static async Task<bool> WaitUntilAsync(Func<bool> condition, int seconds = 12)
-    {
-        for (var i = 0; i < seconds * 10 && !condition(); i++)
-            await Task.Delay(100);
-        return condition();
-    }
-
     private static async Task ConfirmLatestAsync(string user)
     {
         using var http = new HttpClient();
@@ -37,7 +30,7 @@ public class SignInTests
         Assert.NotNull(vm.QrCodeBitmap);
         await ConfirmLatestAsync("creator");
 
-        Assert.True(await WaitUntilAsync(() => signedIn is not null));
+        Assert.True(await TestWait.UntilAsync(() => signedIn is not null));
         Assert.Equal("creator", signedIn!.Value.User.UserName);
         Assert.True(signedIn.Value.User.CanUseCreatorTool);
         Assert.Equal("creator", (await ApiService.GetUserInfoAsync(signedIn.Value.Token))!.UserName);
@@ -56,8 +49,22 @@ public class SignInTests
         await vm.LoginCommand.ExecuteAsync(null);
         await ConfirmLatestAsync("reader");
 
-        Assert.True(await WaitUntilAsync(() => vm.HasError));
+        Assert.True(await TestWait.UntilAsync(() => vm.HasError));
         Assert.Equal(LocalizationService.Instance.GetString("Login.Error.CreatorAccessRequired"), vm.ErrorText);
+        Assert.Null(TokenStore.Load());
+    }
+
+    [AvaloniaFact]
+    public async Task SessionRestoreWithARefusedTokenClearsIt()
+    {
+        TestApp.Configure();
+        TokenStore.Save("not-a-session");
+        var buildLoginWindow = typeof(App).GetMethod("BuildLoginWindow", BindingFlags.NonPublic | BindingFlags.Instance)!;
+        var restore = typeof(App).GetMethod("TryRestoreSessionAsync", BindingFlags.NonPublic | BindingFlags.Instance)!;
+        var window = buildLoginWindow.Invoke(Application.Current, null);
+
+        await (Task)restore.Invoke(Application.Current, ["not-a-session", window])!;
+
         Assert.Null(TokenStore.Load());
     }
 
