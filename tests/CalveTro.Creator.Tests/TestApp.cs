@@ -1,12 +1,16 @@
-using System.Net.Http.Json;
 using Avalonia;
 using Avalonia.Headless;
 using CalveTro.Creator;
+using CalveTro.Creator.ViewModels;
+using CalveTro.Creator.Views;
 using CalveTro.Shared.Services;
+using SkiaSharp;
 
 [assembly: AvaloniaTestApplication(typeof(CalveTro.Creator.Tests.TestApp))]
 // One application for the run, as in the app itself: the localization service keeps its dictionaries.
 [assembly: AvaloniaTestIsolation(AvaloniaTestIsolationLevel.PerAssembly)]
+// The tests share the signed-in token file and the app's static stores.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace CalveTro.Creator.Tests;
 
@@ -36,6 +40,14 @@ public static class TestApp
     {
         ApiService.Configure(Address + "/api/");
         CdnService.Configure(Address + "/cdn/");
+    }
+
+    /// <summary>A logo as the app's picker encodes it.</summary>
+    public static PickedLogo Image(SKColor color, bool square = true)
+    {
+        using var bitmap = new SKBitmap(64, 48);
+        bitmap.Erase(color);
+        return ImagePicker.ToWebp(bitmap, square);
     }
 
     /// <summary>Signs in through the QR flow, playing the phone for the user; stores and returns the token.</summary>
