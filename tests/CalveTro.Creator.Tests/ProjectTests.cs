@@ -9,7 +9,7 @@ namespace CalveTro.Creator.Tests;
 public class ProjectTests
 {
     /// <summary>A create page with the game chosen and every required field filled in.</summary>
-    private static async Task<ProjectCreatePageViewModel> FilledCreatePageAsync(string name)
+    internal static async Task<ProjectCreatePageViewModel> FilledCreatePageAsync(string name)
     {
         await new ProjectListPageViewModel().LoadCategoriesOnceAsync();
         var vm = new ProjectCreatePageViewModel { PickLogoFunc = () => Task.FromResult<PickedLogo?>(TestApp.Image(SKColors.OrangeRed)) };
@@ -21,7 +21,8 @@ public class ProjectTests
         return vm;
     }
 
-    private static async Task<Project> CreateAsync(string name)
+    /// <summary>Creates a project through the create page, as a user would.</summary>
+    internal static async Task<Project> CreateAsync(string name)
     {
         var vm = await FilledCreatePageAsync(name);
         Project? created = null;
