@@ -26,7 +26,7 @@ public static class GlobalInputBehaviors
             var source = e.Source as Visual;
             var focusable = source?.GetSelfAndVisualAncestors().OfType<InputElement>().FirstOrDefault(element => element.Focusable);
             if (focusable is null || focusable is TopLevel)
-                topLevel.Focus();
+                topLevel.FocusManager?.Focus(null);
         }, RoutingStrategies.Tunnel, handledEventsToo: true);
     }
 }

@@ -120,12 +120,9 @@ public class ReleaseTests
         Assert.False(vm.SubmitCommand.CanExecute(null));
     }
 
-    [AvaloniaFact]
-    public async Task AFailedUploadOffersRetryWhichResumesFromIt()
+    /// <summary>Submits with the CDN unreachable, so the upload step fails.</summary>
+    private static async Task SubmitWhileTheCdnIsDownAsync(ReleaseFormPageViewModel vm)
     {
-        var token = await TestApp.SignInAsync();
-        var project = await ProjectTests.CreateAsync("Release Retry");
-        var vm = await FilledFormAsync(project, token);
         CdnService.Configure("http://127.0.0.1:9/cdn/");
         try
         {
@@ -135,6 +132,15 @@ public class ReleaseTests
         {
             TestApp.Configure();
         }
+    }
+
+    [AvaloniaFact]
+    public async Task AFailedUploadOffersRetryWhichResumesFromIt()
+    {
+        var token = await TestApp.SignInAsync();
+        var project = await ProjectTests.CreateAsync("Release Retry");
+        var vm = await FilledFormAsync(project, token);
+        await SubmitWhileTheCdnIsDownAsync(vm);
         var upload = vm.SubmitSteps.Single(s => s.Key == "UploadingPackage");
         Assert.Equal(ReleaseSubmitStepStatus.Failed, upload.Status);
         Assert.True(upload.HasError);
@@ -157,15 +163,7 @@ public class ReleaseTests
         var vm = await FilledFormAsync(project, token);
         var cleanup = new List<bool>();
         vm.OnReleaseCleanupChanged = cleanup.Add;
-        CdnService.Configure("http://127.0.0.1:9/cdn/");
-        try
-        {
-            await vm.SubmitCommand.ExecuteAsync(null);
-        }
-        finally
-        {
-            TestApp.Configure();
-        }
+        await SubmitWhileTheCdnIsDownAsync(vm);
 
         vm.CancelCommand.Execute(null);
 
