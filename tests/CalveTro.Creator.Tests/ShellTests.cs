@@ -1,7 +1,10 @@
+using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Notifications;
+using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
 using Avalonia.Threading;
+using Avalonia.VisualTree;
 using CalveTro.Creator.Services;
 using CalveTro.Creator.ViewModels;
 using CalveTro.Creator.Views;
@@ -148,18 +151,22 @@ public class ShellTests
     }
 
     [AvaloniaFact]
-    public async Task NotificationCardsCloseAfterTheirLifetime()
+    public async Task NotificationCardsStayOpenWhileHoveredAndCloseAfterwards()
     {
         var window = new Window { Width = 800, Height = 600 };
         window.Show();
-        var manager = new HoverAwareWindowNotificationManager(window) { MaxItems = 5 };
+        var manager = new HoverAwareWindowNotificationManager(window) { MaxItems = 5, Position = NotificationPosition.BottomRight };
         await Dispatcher.UIThread.InvokeAsync(() => { }, DispatcherPriority.Background);
 
         manager.Show(new Notification("Title", "Body"), NotificationType.Information, TimeSpan.FromMilliseconds(400));
-        await Task.Delay(100);
-        var card = Avalonia.VisualTree.VisualExtensions.GetVisualDescendants(window).OfType<NotificationCard>().Single();
+        await Task.Delay(200);
+        var card = window.GetVisualDescendants().OfType<NotificationCard>().Single();
+        var centre = card.TranslatePoint(new Point(card.Bounds.Width / 2, card.Bounds.Height / 2), window)!.Value;
+        window.MouseMove(centre);
+        await Task.Delay(900);
         Assert.False(card.IsClosed);
 
+        window.MouseMove(new Point(5, 5));
         Assert.True(await TestWait.UntilAsync(() => card.IsClosed, 3));
         window.Close();
     }
