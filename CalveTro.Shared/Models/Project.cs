@@ -1,11 +1,17 @@
+using System.ComponentModel;
 using System.Text.Json.Serialization;
 using Avalonia.Media.Imaging;
 
 namespace CalveTro.Shared.Models;
 
 /// <summary>An author's project as the API returns it. Status: 1 approved, 2 pending, 3 rejected.</summary>
-public class Project
+public class Project : INotifyPropertyChanged
 {
+    private DateTime _lastUpdated;
+
+    /// <summary>Raised for LastUpdated only, which a save changes while the edit page shows it.</summary>
+    public event PropertyChangedEventHandler? PropertyChanged;
+
     public long ProjectId { get; set; }
     public string Name { get; set; } = "";
     public string? AltName { get; set; }
@@ -25,7 +31,15 @@ public class Project
     public List<int> CategoryIds { get; set; } = [];
     public int? Status { get; set; }
     public DateTime DateCreated { get; set; }
-    public DateTime LastUpdated { get; set; }
+    public DateTime LastUpdated
+    {
+        get => _lastUpdated;
+        set
+        {
+            _lastUpdated = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(LastUpdated)));
+        }
+    }
     public long Downloads { get; set; }
     public string DescriptionHtml { get; set; } = "";
     public string? RequiredDependencies { get; set; }

@@ -129,7 +129,7 @@ public partial class DownloadService : ObservableObject
         }
         catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
         {
-            // A file that cannot be removed stays; the record still says it is gone from the list.
+            // A file that cannot be removed stays, and the record does not call it missing.
         }
         item.IsFileMissing = !File.Exists(item.FilePath);
     }

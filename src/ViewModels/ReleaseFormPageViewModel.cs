@@ -411,6 +411,10 @@ public partial class ReleaseFormPageViewModel : ViewModelBase
         Directory.CreateDirectory(Path.GetDirectoryName(addonDir)!);
         Directory.Move(Path.Combine(_stagingDir!, "files"), addonDir);
         _tocPath = Path.Combine(addonDir, SelectedRepository.Name + ".toc");
+        // The folder's own TOC is named after the picked folder; it is packed under the entry name.
+        var ownTocPath = Path.Combine(addonDir, Path.GetFileName(Path.TrimEndingDirectorySeparator(SelectedRepository.Path)) + ".toc");
+        if (ownTocPath != _tocPath && File.Exists(ownTocPath))
+            File.Move(ownTocPath, _tocPath, true);
         _tocLines = File.Exists(_tocPath) ? File.ReadAllLines(_tocPath).ToList() : [];
     });
 

@@ -75,7 +75,7 @@ namespace CalveTro.Creator.Views
             consentDialog.Bind(DataContextProperty, new Binding("ConsentDialog"));
             consentHost.Content = consentDialog;
             // The consent host is added last, so at equal ZIndex it draws over the title bar and
-            // body whenever IsConsentVisible is true.
+            // body whenever IsConsentDialogVisible is true.
             root.Children.Add(consentHost);
 
             NameScope.SetNameScope(this, nameScope);
@@ -281,7 +281,7 @@ namespace CalveTro.Creator.Views
                 Height = 19
             };
             downloadGlyph.Classes.Add("DownloadGlyph");
-            // The new-download class is toggled from Downloads.HasNewDownloads. It switches the
+            // The new-download class is toggled from DownloadService.HasNewDownloads. It switches the
             // glyph to the white foreground, and the 720 ms transitions animate both directions.
             downloadGlyph.BindClass("new-download", new Binding("DownloadService.HasNewDownloads"), null);
             glyphHost.Children.Add(downloadGlyph);
@@ -369,8 +369,8 @@ namespace CalveTro.Creator.Views
             Grid.SetColumn(updateBadge, 1);
             updateBadge.Bind(HeaderedContentControl.HeaderProperty, new Binding("UpdateService.BadgeText"));
             updateBadge.Classes.Add("UpdateBadge");
-            // The update badge is shown only while Update.IsUpdateAvailable is true. Its text
-            // comes from Update.BadgeText.
+            // The update badge is shown only while UpdateService.HasUpdate is true. Its text
+            // comes from UpdateService.BadgeText.
             updateBadge.Bind(IsVisibleProperty, new Binding("UpdateService.HasUpdate"));
             aboutContent.Children.Add(updateBadge);
             aboutItem.Content = aboutContent;
@@ -396,7 +396,7 @@ namespace CalveTro.Creator.Views
             pages.Children.Add(CreatePageHost("IsAccountsPage", new AccountsPage(), "AccountsPage"));
 
             // The project states are nested under this grid. Each shows only while
-            // IsProjectsVisible and its own flag are both true, because hiding the parent hides
+            // IsProjectsPage and its own flag are both true, because hiding the parent hides
             // them all.
             var projects = new Grid();
             projects.Bind(IsVisibleProperty, new Binding("IsProjectsPage"));

@@ -358,7 +358,7 @@ namespace CalveTro.Creator.Views
                 SelectionBoxItemTemplate = SelectedBadgeItemTemplate
             };
             tierComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("AvailableRequiredTiers"));
-            // TwoWay writes the user's pick back to SelectedSubscriptionTier.
+            // TwoWay writes the user's pick back to SelectedRequiredTier.
             tierComboBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("SelectedRequiredTier") { Mode = BindingMode.TwoWay });
             field.Children.Add(tierComboBox);
 
@@ -452,7 +452,7 @@ namespace CalveTro.Creator.Views
             };
             Grid.SetColumn(summaryCard, 1);
             summaryCard.Classes.Add("LicenseSummaryCard");
-            // The summary card is hidden whenever HasLicenseSummary is false.
+            // The summary card is hidden whenever IsLicenseSummaryVisible is false.
             summaryCard.Bind(Visual.IsVisibleProperty, new Binding("IsLicenseSummaryVisible"));
             section.Children.Add(summaryCard);
 

@@ -58,7 +58,7 @@ public partial class ProjectEditPage : UserControl
             panel.Children.Add(statusBadge);
             statusBadge.Bind(Border.BackgroundProperty,
                 ModelBinding(nameof(SubscriptionTierSelectionOption.BadgeBrush), (SubscriptionTierSelectionOption m) => m.BadgeBrush));
-            // The badge shows only while IsStatusMessageProgress is false.
+            // The badge shows only while IsNone is false.
             statusBadge.Bind(Visual.IsVisibleProperty,
                 ModelBinding(nameof(SubscriptionTierSelectionOption.IsNone), (SubscriptionTierSelectionOption m) => m.IsNone, negate: true));
 

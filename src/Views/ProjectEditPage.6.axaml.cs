@@ -152,7 +152,7 @@ public partial class ProjectEditPage : UserControl
         deleteButton.Classes.Add("RowActionButton");
         deleteButton.Classes.Add("Danger");
         deleteButton.Bind(Button.CommandProperty, new Binding("DeleteCommand"));
-        // Delete is shown only while CanDelete is true.
+        // Delete is shown only while CanModifyRelease is true.
         deleteButton.Bind(Visual.IsVisibleProperty, new Binding("CanModifyRelease"));
         deleteButton.HorizontalAlignment = HorizontalAlignment.Right;
         deleteButton.VerticalAlignment = VerticalAlignment.Center;

@@ -173,11 +173,14 @@ public class ReleaseTests
     }
 
     [AvaloniaFact]
-    public async Task PackageOnlySavesTheZipWhereTheUserChose()
+    public async Task PackageOnlySavesTheZipWhereTheUserChoseWithTheFoldersOwnTocUnderTheEntryName()
     {
         var token = await TestApp.SignInAsync();
         var project = await ProjectTests.CreateAsync("Release Package");
         var vm = await FilledFormAsync(project, token);
+        File.WriteAllLines(Path.Combine(vm.SelectedRepository!.Path, "RaidTimer.toc"),
+            ["## Interface: 30300", "## Version: 0.0.1-dev", "## SavedVariables: RaidTimerDB", @"Locales\enUS.lua", "RaidTimer.lua"]);
+        vm.SelectedRepository.Name = "RaidTimerX";
         var target = Path.Combine(Path.GetTempPath(), $"package-{Guid.NewGuid():N}.zip");
         string? suggested = null;
         vm.PickPackageSavePathFunc = name => { suggested = name; return Task.FromResult<string?>(target); };
@@ -187,10 +190,14 @@ public class ReleaseTests
 
         await vm.SubmitCommand.ExecuteAsync(null);
 
-        Assert.Equal("RaidTimer-1.0.0.zip", suggested);
+        Assert.Equal("RaidTimerX-1.0.0.zip", suggested);
         Assert.DoesNotContain(vm.SubmitSteps, s => s.Key is "GettingFileId" or "UploadingPackage");
         using var archive = ZipFile.OpenRead(target);
-        Assert.NotNull(archive.GetEntry("RaidTimer/RaidTimer.lua"));
+        Assert.NotNull(archive.GetEntry("RaidTimerX/RaidTimer.lua"));
+        Assert.Null(archive.GetEntry("RaidTimerX/RaidTimer.toc"));
+        var toc = new StreamReader(archive.GetEntry("RaidTimerX/RaidTimerX.toc")!.Open()).ReadToEnd();
+        Assert.Equal(["## Interface: 30300", "## Version: 1.0.0", "## SavedVariables: RaidTimerDB", $"## X-CalveTro-ProjectId: {project.ProjectId}",
+            "## Title: RaidTimerX", "## Author: creator", @"Locales\enUS.lua", "RaidTimer.lua"], toc.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
         Assert.Equal([NotificationType.Success], notifications);
         Assert.Empty((await ApiService.GetAuthorProjectFilesAsync(token, project.ProjectId, 1, 10, "dateCreated", "desc")).Items);
     }

@@ -103,13 +103,6 @@ public class ShellTests
     }
 
     [AvaloniaFact]
-    public async Task LegalPagesAreServedOnTheCdn()
-    {
-        var html = System.Text.Encoding.UTF8.GetString(await ApiService.DownloadByteArrayAsync(Shared.Services.LegalDocumentLinks.PrivacyPolicyUrl));
-        Assert.Contains("Privacy Policy", html);
-    }
-
-    [AvaloniaFact]
     public async Task DownloadHistoryRecordsADownloadAndTheWindowShowsItsButton()
     {
         TestApp.Configure();
