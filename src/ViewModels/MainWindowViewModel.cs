@@ -323,6 +323,7 @@ public partial class MainWindowViewModel : ViewModelBase
     /// </summary>
     private async void StartEditRelease(Release release)
     {
+        var projectId = ProjectEditPage.Project?.ProjectId;
         if (ProjectEditPage.Project == null)
             return;
         await ProjectEditPage.RefreshCurrentProjectDetailAsync();
@@ -330,6 +331,9 @@ public partial class MainWindowViewModel : ViewModelBase
         if (ProjectEditPage.Project == null)
             return;
         var editableRelease = await LoadReleaseDetailForEditAsync(release);
+        // The user may have left the editor or opened another project while the detail loaded.
+        if (ProjectEditPage.Project?.ProjectId != projectId || RightPanelState != RightPanelState.EditProject)
+            return;
         ReleaseFormPage.StartEdit(ProjectEditPage.Project, editableRelease);
         RightPanelState = RightPanelState.ReleaseForm;
         _ = ReleaseFormPage.EnsureGameVersionsLoadedAsync(_token);

@@ -244,10 +244,11 @@ public partial class ProjectCreatePageViewModel : ViewModelBase
             Downloads = 0
         };
 
-        // The project is stored locally and OnProjectCreated fires for any result the server
-        // returns. Only the notification text differs: the localized success message is used just
+        // The project is stored locally and OnProjectCreated fires only for a success code; an
+        // error code just shows the server's message. The localized success message is used just
         // for code 200.
-        ProjectStore.AddProject(project);
+        if (result.Code is >= 200 and < 300)
+            ProjectStore.AddProject(project);
 
         var message = new ApiResult(
             result.Code,
@@ -262,7 +263,8 @@ public partial class ProjectCreatePageViewModel : ViewModelBase
             _localization.GetString("ProjectCreate.Notification.CreatedTitle"),
             _localization.GetString("ProjectCreate.Notification.CreateFailedTitle")));
 
-        OnProjectCreated?.Invoke(project);
+        if (result.Code is >= 200 and < 300)
+            OnProjectCreated?.Invoke(project);
     }
 
     [RelayCommand]

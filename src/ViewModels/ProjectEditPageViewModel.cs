@@ -68,6 +68,7 @@ public partial class ProjectEditPageViewModel : ViewModelBase
     private bool _dependenciesLoadAttempted;
     private bool _dependencyCardsLoaded;
     private bool _isLoadingDependencies;
+    private int _dependencyLoadVersion;
     private int _dependencySearchCooldownVersion;
     private readonly List<ScreenshotRowViewModel> _screenshotsPendingAdd = [];
     private readonly HashSet<int> _deletedScreenshotIndices = [];
@@ -542,8 +543,10 @@ public partial class ProjectEditPageViewModel : ViewModelBase
             }
 
             ProjectStore.UpdateProject(detail);
-            // A null detail or a failure leaves the cached project shown.
-            LoadProject(detail);
+            // A null detail or a failure leaves the cached project shown, and a project opened
+            // meanwhile stays shown.
+            if (Project == project)
+                LoadProject(detail);
         }
         catch (Exception e)
         {
@@ -586,7 +589,9 @@ public partial class ProjectEditPageViewModel : ViewModelBase
             }
 
             ProjectStore.UpdateProject(detail);
-            Project = detail;
+            // A project opened meanwhile keeps its own data.
+            if (Project == project)
+                Project = detail;
         }
         catch (Exception e)
         {
@@ -1378,6 +1383,8 @@ public partial class ProjectEditPageViewModel : ViewModelBase
         _releaseLoadVersion++;
         _releaseEndHintVersion++;
         _isLoadingMoreReleases = false;
+        // A load still running is dropped and leaves its busy flag set, so it is cleared here.
+        IsLoadingReleases = false;
         _releasesAutoLoadAttempted = false;
         IsReleaseEndHintVisible = false;
         ReleaseTotal = 0;
@@ -1387,6 +1394,7 @@ public partial class ProjectEditPageViewModel : ViewModelBase
     {
         _dependenciesLoadAttempted = false;
         _dependencyCardsLoaded = false;
+        _dependencyLoadVersion++;
         _isLoadingDependencies = false;
         IsLoadingDependencyCards = false;
         DependencySearchText = "";
@@ -1433,11 +1441,18 @@ public partial class ProjectEditPageViewModel : ViewModelBase
             return;
         }
 
+        // As with releases, a response that returns after ResetDependencies is dropped.
+        var loadVersion = _dependencyLoadVersion;
         _isLoadingDependencies = true;
         IsLoadingDependencyCards = true;
         try
         {
             var results = await ApiService.QueryProjectDependenciesAsync(token, dependencyIds);
+            if (loadVersion != _dependencyLoadVersion)
+            {
+                return;
+            }
+
             foreach (var result in results)
             {
                 Dependencies.Add(new ProjectDependencySearchResultRowViewModel(
@@ -1458,8 +1473,11 @@ public partial class ProjectEditPageViewModel : ViewModelBase
         }
         finally
         {
-            _isLoadingDependencies = false;
-            IsLoadingDependencyCards = false;
+            if (loadVersion == _dependencyLoadVersion)
+            {
+                _isLoadingDependencies = false;
+                IsLoadingDependencyCards = false;
+            }
         }
     }
 

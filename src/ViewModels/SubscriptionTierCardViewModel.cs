@@ -50,6 +50,7 @@ public partial class SubscriptionTierCardViewModel : ViewModelBase
     [NotifyPropertyChangedFor(nameof(CanEditMonthlyPrice))]
     [NotifyPropertyChangedFor(nameof(IsMonthlyPriceValid))]
     [NotifyPropertyChangedFor(nameof(MonthlyPrice))]
+    [NotifyPropertyChangedFor(nameof(IsValid))]
     private string _monthlyPriceText;
 
     /// <summary>

@@ -91,7 +91,8 @@ public partial class ConsentDialog : UserControl
                     style.id = 'calvetro-legal-dark-theme';
                     document.head.appendChild(style);
                 }
-                style.textContent = css;
+                // Writing the text is itself a mutation, so an unchanged text is left alone.
+                if (style.textContent !== css) style.textContent = css;
             };
             ensureStyle();
             if (!window.__calvetroLegalDarkObserver) {

@@ -313,6 +313,8 @@ internal sealed class ApiState
         ApplyTier(project, user, body["requiredTierId"]?.ToString());
         if (string.IsNullOrWhiteSpace(project.Name))
             return Fail(400, "A project name is required.");
+        if (!user.IsAddonAuthor)
+            return Fail(403, "Only add-on authors can create add-on projects.");
         _projects[project.ProjectId] = (project, user.UserId);
         var logo = DecodeImage(body["logo"]?.GetValue<string>());
         if (logo is null)

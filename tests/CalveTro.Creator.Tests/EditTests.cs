@@ -136,6 +136,14 @@ public class EditTests
         reopened.ActiveTab = 4;
         Assert.True(await TestWait.UntilAsync(() => reopened.Dependencies.Count == 1));
         Assert.Equal("Bar Tender Lite", reopened.Dependencies[0].Name);
+
+        // Another project opened while the cards still load shows none of them.
+        var other = (await ApiService.GetProjectDetailAsync(token, 1024))!;
+        var again = Edit(await OpenAsync(token, project));
+        again.ActiveTab = 4;
+        again.LoadProject(other);
+        again.ActiveTab = 4;
+        Assert.False(await TestWait.UntilAsync(() => again.Dependencies.Count > 0, 2));
     }
 
     [AvaloniaFact]
@@ -146,6 +154,9 @@ public class EditTests
         var release = await ReleaseTests.PublishAsync(project, token);
         var main = await OpenAsync(token, project);
         var vm = Edit(main);
+        vm.ActiveTab = 5;
+        // Reloaded while the first page is still on its way.
+        vm.LoadProject(vm.Project!);
         vm.ActiveTab = 5;
         Assert.True(await TestWait.UntilAsync(() => vm.Releases.Count == 1));
         var row = vm.Releases[0];
@@ -185,6 +196,13 @@ public class EditTests
         Assert.True(await TestWait.UntilAsync(() => main.IsReleaseFormState));
         Assert.True(main.ReleaseFormPage.IsEditMode);
         Assert.Equal("First", main.ReleaseFormPage.Changelog);
+
+        // Leaving the editor before the release detail arrives keeps the form closed.
+        main.ReleaseFormPage.CancelCommand.Execute(null);
+        vm.Releases[0].EditCommand.Execute(null);
+        vm.CancelCommand.Execute(null);
+        Assert.False(await TestWait.UntilAsync(() => main.IsReleaseFormState, 2));
+        Assert.True(main.IsProjectsState);
     }
 
     [AvaloniaFact]

@@ -53,6 +53,13 @@ public class ProjectTests
         Assert.Equal([vm.AvailableCategories[0].Id], stored.CategoryIds);
         Assert.Equal("All Rights Reserved", stored.LicenseContent!.Type);
         Assert.NotEmpty(await ApiService.DownloadByteArrayAsync(CdnService.Resolve(stored.LogoUrl)!));
+
+        // A creator without the add-on role is refused: the failure is shown and nothing opens.
+        await TestApp.SignInAsync("other");
+        created = null;
+        await vm.CreateCommand.ExecuteAsync(null);
+        Assert.Equal(Avalonia.Controls.Notifications.NotificationType.Error, notification.Type);
+        Assert.Null(created);
     }
 
     [AvaloniaFact]

@@ -111,6 +111,10 @@ public class ReleaseTests
         vm.VersionName = "1.0.1";
 
         var version = vm.SelectedGameVersions[0];
+        // The version list indents each version under its group header.
+        var item = CalveTro.Creator.Views.ReleaseFormPage.GameVersionItemTemplate.Build(version)!;
+        item.DataContext = version;
+        Assert.Equal(16, item.Margin.Left);
         vm.SelectedGameVersions.Clear();
         Assert.False(vm.SubmitCommand.CanExecute(null));
         vm.SelectedGameVersions.Add(version);
