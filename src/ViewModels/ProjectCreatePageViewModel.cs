@@ -244,12 +244,6 @@ public partial class ProjectCreatePageViewModel : ViewModelBase
             Downloads = 0
         };
 
-        // The project is stored locally and OnProjectCreated fires only for a success code; an
-        // error code just shows the server's message. The localized success message is used just
-        // for code 200.
-        if (result.Code is >= 200 and < 300)
-            ProjectStore.AddProject(project);
-
         var message = new ApiResult(
             result.Code,
             result.Code == 200
@@ -258,12 +252,17 @@ public partial class ProjectCreatePageViewModel : ViewModelBase
                     project.Name)
                 : result.Message,
             result.Data);
+        // The project is stored locally and OnProjectCreated fires only for a success code; an
+        // error code just shows the server's message. The localized success message is used just
+        // for code 200.
+        if (message.IsSuccess)
+            ProjectStore.AddProject(project);
         ShowApiNotification?.Invoke(ApiNotification.FromResult(
             message,
             _localization.GetString("ProjectCreate.Notification.CreatedTitle"),
             _localization.GetString("ProjectCreate.Notification.CreateFailedTitle")));
 
-        if (result.Code is >= 200 and < 300)
+        if (message.IsSuccess)
             OnProjectCreated?.Invoke(project);
     }
 
