@@ -1,5 +1,5 @@
 // Stand-in runtime types for the decompiled XamlIl code kept in this project: the en-US
-// dictionary (ek.cs) and the subscription tier card (Views/SubscriptionPage.4.axaml.cs). They
+// dictionary (EnUsLocale.cs) and the subscription tier card (Views/SubscriptionPage.TierCard.cs). They
 // supply the service-provider context, the compiled-binding property infos and the dynamic setters
 // that the XAML compiler would otherwise generate.
 using Avalonia;
@@ -13,11 +13,11 @@ using CalveTro.Shared.Controls;
 
 namespace CompiledAvaloniaXaml
 {
-    public partial class ek
+    public partial class EnUsLocale
     {
-        private sealed class em
+        private sealed class NamespaceInfo
         {
-            public static readonly em Singleton = new();
+            public static readonly NamespaceInfo Singleton = new();
         }
     }
 

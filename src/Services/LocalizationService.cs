@@ -161,11 +161,11 @@ public sealed class LocalizationService
         if (!_localeSources.TryGetValue(languageCode, out var uri))
             uri = _localeSources[FallbackLanguageCode];
 
-        // en-US ships as its compiled dictionary (CompiledAvaloniaXaml.ek), not as a XAML file.
+        // en-US ships as its compiled dictionary (CompiledAvaloniaXaml.EnUsLocale), not as a XAML file.
         if (uri == _localeSources[FallbackLanguageCode])
         {
             var english = new ResourceDictionary();
-            CompiledAvaloniaXaml.ek.cit(null!, english);
+            CompiledAvaloniaXaml.EnUsLocale.Populate(null!, english);
             _loadedDictionaries[languageCode] = english;
             return english;
         }
