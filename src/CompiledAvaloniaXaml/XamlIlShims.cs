@@ -89,39 +89,38 @@ namespace CompiledAvaloniaXaml
             new ClrPropertyInfo(name, o => get((SubscriptionTierCardViewModel)o),
                 set is null ? null : (o, v) => set((SubscriptionTierCardViewModel)o, (T)v!), typeof(T));
 
-        public static IPropertyInfo cfo() => P(nameof(SubscriptionTierCardViewModel.IsEnabled), m => m.IsEnabled);
-        public static IPropertyInfo cfq() => P(nameof(SubscriptionTierCardViewModel.CardBackground), m => m.CardBackground);
-        public static IPropertyInfo cfs() => P(nameof(SubscriptionTierCardViewModel.CardBorderBrush), m => m.CardBorderBrush);
-        public static IPropertyInfo cfu() => P(nameof(SubscriptionTierCardViewModel.TierBadgeBrush), m => m.TierBadgeBrush);
-        public static IPropertyInfo cfw() => P(nameof(SubscriptionTierCardViewModel.TierBadgeText), m => m.TierBadgeText);
-        public static IPropertyInfo cfy() => P(nameof(SubscriptionTierCardViewModel.TierBadgeTextBrush), m => m.TierBadgeTextBrush);
-        public static IPropertyInfo cga() => P(nameof(SubscriptionTierCardViewModel.StatusText), m => m.StatusText);
-        public static IPropertyInfo cgc() => P(nameof(SubscriptionTierCardViewModel.TierStatusBackground), m => m.TierStatusBackground);
-        public static IPropertyInfo cge() => P(nameof(SubscriptionTierCardViewModel.TierStatusBorderBrush), m => m.TierStatusBorderBrush);
-        public static IPropertyInfo cgg() => P(nameof(SubscriptionTierCardViewModel.IsTitleValid), m => m.IsTitleValid);
-        public static IPropertyInfo cgj() => P(nameof(SubscriptionTierCardViewModel.Title), m => m.Title, (m, v) => m.Title = v);
-        public static IPropertyInfo cgl() => P(nameof(SubscriptionTierCardViewModel.ActiveSubscriberCount), m => m.ActiveSubscriberCount);
-        public static IPropertyInfo cgo() => P(nameof(SubscriptionTierCardViewModel.BenefitContent), m => m.BenefitContent, (m, v) => m.BenefitContent = v);
-        public static IPropertyInfo cgr() => P(nameof(SubscriptionTierCardViewModel.WelcomeMsg), m => m.WelcomeMsg, (m, v) => m.WelcomeMsg = v);
-        public static IPropertyInfo cgu() => P(nameof(SubscriptionTierCardViewModel.IsSeason), m => m.IsSeason);
-        public static IPropertyInfo cgw() => P(nameof(SubscriptionTierCardViewModel.CanEditSeasonMode), m => m.CanEditSeasonMode);
-        public static IPropertyInfo cgy() => P(nameof(SubscriptionTierCardViewModel.SeasonPlanBackground), m => m.SeasonPlanBackground);
-        public static IPropertyInfo cha() => P(nameof(SubscriptionTierCardViewModel.SeasonPlanBorderBrush), m => m.SeasonPlanBorderBrush);
-        public static IPropertyInfo chc() => P(nameof(SubscriptionTierCardViewModel.IsMonthlyPriceValid), m => m.IsMonthlyPriceValid);
-        public static IPropertyInfo che() => P(nameof(SubscriptionTierCardViewModel.CanEditMonthlyPrice), m => m.CanEditMonthlyPrice);
-        public static IPropertyInfo chh() => P(nameof(SubscriptionTierCardViewModel.MonthlyPriceText), m => m.MonthlyPriceText, (m, v) => m.MonthlyPriceText = v);
-        public static IPropertyInfo chj() => P(nameof(SubscriptionTierCardViewModel.HasSubscribers), m => m.HasSubscribers);
-        public static IPropertyInfo chl() => P(nameof(SubscriptionTierCardViewModel.IsSeasonTotalPriceValid), m => m.IsSeasonTotalPriceValid);
-        public static IPropertyInfo chn() => P(nameof(SubscriptionTierCardViewModel.CanEditSeasonPrices), m => m.CanEditSeasonPrices);
-        public static IPropertyInfo chq() => P(nameof(SubscriptionTierCardViewModel.SeasonTotalPriceText), m => m.SeasonTotalPriceText, (m, v) => m.SeasonTotalPriceText = v);
-        public static IPropertyInfo chs() => P(nameof(SubscriptionTierCardViewModel.IsSeasonMinPriceValid), m => m.IsSeasonMinPriceValid);
-        public static IPropertyInfo chv() => P(nameof(SubscriptionTierCardViewModel.SeasonMinPriceText), m => m.SeasonMinPriceText, (m, v) => m.SeasonMinPriceText = v);
+        public static IPropertyInfo IsEnabledProperty() => P(nameof(SubscriptionTierCardViewModel.IsEnabled), m => m.IsEnabled);
+        public static IPropertyInfo CardBackgroundProperty() => P(nameof(SubscriptionTierCardViewModel.CardBackground), m => m.CardBackground);
+        public static IPropertyInfo CardBorderBrushProperty() => P(nameof(SubscriptionTierCardViewModel.CardBorderBrush), m => m.CardBorderBrush);
+        public static IPropertyInfo TierBadgeBrushProperty() => P(nameof(SubscriptionTierCardViewModel.TierBadgeBrush), m => m.TierBadgeBrush);
+        public static IPropertyInfo TierBadgeTextProperty() => P(nameof(SubscriptionTierCardViewModel.TierBadgeText), m => m.TierBadgeText);
+        public static IPropertyInfo TierBadgeTextBrushProperty() => P(nameof(SubscriptionTierCardViewModel.TierBadgeTextBrush), m => m.TierBadgeTextBrush);
+        public static IPropertyInfo StatusTextProperty() => P(nameof(SubscriptionTierCardViewModel.StatusText), m => m.StatusText);
+        public static IPropertyInfo TierStatusBackgroundProperty() => P(nameof(SubscriptionTierCardViewModel.TierStatusBackground), m => m.TierStatusBackground);
+        public static IPropertyInfo TierStatusBorderBrushProperty() => P(nameof(SubscriptionTierCardViewModel.TierStatusBorderBrush), m => m.TierStatusBorderBrush);
+        public static IPropertyInfo IsTitleValidProperty() => P(nameof(SubscriptionTierCardViewModel.IsTitleValid), m => m.IsTitleValid);
+        public static IPropertyInfo TitleProperty() => P(nameof(SubscriptionTierCardViewModel.Title), m => m.Title, (m, v) => m.Title = v);
+        public static IPropertyInfo ActiveSubscriberCountProperty() => P(nameof(SubscriptionTierCardViewModel.ActiveSubscriberCount), m => m.ActiveSubscriberCount);
+        public static IPropertyInfo BenefitContentProperty() => P(nameof(SubscriptionTierCardViewModel.BenefitContent), m => m.BenefitContent, (m, v) => m.BenefitContent = v);
+        public static IPropertyInfo WelcomeMsgProperty() => P(nameof(SubscriptionTierCardViewModel.WelcomeMsg), m => m.WelcomeMsg, (m, v) => m.WelcomeMsg = v);
+        public static IPropertyInfo IsSeasonProperty() => P(nameof(SubscriptionTierCardViewModel.IsSeason), m => m.IsSeason);
+        public static IPropertyInfo CanEditSeasonModeProperty() => P(nameof(SubscriptionTierCardViewModel.CanEditSeasonMode), m => m.CanEditSeasonMode);
+        public static IPropertyInfo SeasonPlanBackgroundProperty() => P(nameof(SubscriptionTierCardViewModel.SeasonPlanBackground), m => m.SeasonPlanBackground);
+        public static IPropertyInfo SeasonPlanBorderBrushProperty() => P(nameof(SubscriptionTierCardViewModel.SeasonPlanBorderBrush), m => m.SeasonPlanBorderBrush);
+        public static IPropertyInfo IsMonthlyPriceValidProperty() => P(nameof(SubscriptionTierCardViewModel.IsMonthlyPriceValid), m => m.IsMonthlyPriceValid);
+        public static IPropertyInfo CanEditMonthlyPriceProperty() => P(nameof(SubscriptionTierCardViewModel.CanEditMonthlyPrice), m => m.CanEditMonthlyPrice);
+        public static IPropertyInfo MonthlyPriceTextProperty() => P(nameof(SubscriptionTierCardViewModel.MonthlyPriceText), m => m.MonthlyPriceText, (m, v) => m.MonthlyPriceText = v);
+        public static IPropertyInfo HasSubscribersProperty() => P(nameof(SubscriptionTierCardViewModel.HasSubscribers), m => m.HasSubscribers);
+        public static IPropertyInfo IsSeasonTotalPriceValidProperty() => P(nameof(SubscriptionTierCardViewModel.IsSeasonTotalPriceValid), m => m.IsSeasonTotalPriceValid);
+        public static IPropertyInfo CanEditSeasonPricesProperty() => P(nameof(SubscriptionTierCardViewModel.CanEditSeasonPrices), m => m.CanEditSeasonPrices);
+        public static IPropertyInfo SeasonTotalPriceTextProperty() => P(nameof(SubscriptionTierCardViewModel.SeasonTotalPriceText), m => m.SeasonTotalPriceText, (m, v) => m.SeasonTotalPriceText = v);
+        public static IPropertyInfo IsSeasonMinPriceValidProperty() => P(nameof(SubscriptionTierCardViewModel.IsSeasonMinPriceValid), m => m.IsSeasonMinPriceValid);
+        public static IPropertyInfo SeasonMinPriceTextProperty() => P(nameof(SubscriptionTierCardViewModel.SeasonMinPriceText), m => m.SeasonMinPriceText, (m, v) => m.SeasonMinPriceText = v);
     }
 
     public static class XamlDynamicSetters
     {
-        public static void cih(ContentControl target, BindingBase value) => target.Bind(ContentControl.ContentProperty, value);
-        public static void cii(ContentControl target, BindingBase value) => target.Bind(ContentControl.ContentProperty, value);
-        public static void cij(AvaloniaObject target, BindingBase value) => target.Bind(AppToolTip.TipProperty, value);
+        public static void BindContent(ContentControl target, BindingBase value) => target.Bind(ContentControl.ContentProperty, value);
+        public static void BindTip(AvaloniaObject target, BindingBase value) => target.Bind(AppToolTip.TipProperty, value);
     }
 }

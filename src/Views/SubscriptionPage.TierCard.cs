@@ -30,7 +30,7 @@ namespace CalveTro.Creator.Views {
                 global::Avalonia.Controls.Border border_1 = __root;
                 ((global::Avalonia.StyledElement)(border_1)).Classes.Add("SubscriptionCard");
                 global::Avalonia.Controls.Border border_2 = border_1;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_1 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension( new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cfo(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_1 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension( new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.IsEnabledProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_6 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = "class:tier-disabled";
                 global::Avalonia.Data.CompiledBinding binding_3 = compiledBindingExtension_Set_1.ProvideValue(p_6);
@@ -43,7 +43,7 @@ namespace CalveTro.Creator.Views {
                 // A binding set on the element outranks style setters. So a SubscriptionCard style
                 // cannot change this background; only the bound property can.
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> backgroundProperty = global::Avalonia.Controls.Border.BackgroundProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_2 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cfq(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_2 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.CardBackgroundProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_9 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Controls.Border.BackgroundProperty;
                 global::Avalonia.Data.CompiledBinding binding_6 = compiledBindingExtension_Set_2.ProvideValue(p_9);
@@ -54,7 +54,7 @@ namespace CalveTro.Creator.Views {
                 // tier-disabled styles cannot override it. They can only affect properties left
                 // unset here.
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> borderBrushProperty = global::Avalonia.Controls.Border.BorderBrushProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_3 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cfs(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_3 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.CardBorderBrushProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_12 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Controls.Border.BorderBrushProperty;
                 global::Avalonia.Data.CompiledBinding binding_9 = compiledBindingExtension_Set_3.ProvideValue(p_12);
@@ -129,7 +129,7 @@ namespace CalveTro.Creator.Views {
                 // The badge background is bound on the element, so the TierBadge class cannot
                 // recolor it.
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> backgroundProperty1 = global::Avalonia.Controls.Border.BackgroundProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_4 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cfu(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_4 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.TierBadgeBrushProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_21 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Controls.Border.BackgroundProperty;
                 global::Avalonia.Data.CompiledBinding binding_24 = compiledBindingExtension_Set_4.ProvideValue(p_21);
@@ -148,7 +148,7 @@ namespace CalveTro.Creator.Views {
                 global::Avalonia.Controls.TextBlock textBlock_6 = textBlock_4;
                 global::Avalonia.Controls.TextBlock textBlock_7 = textBlock_4;
                 global::Avalonia.StyledProperty<string?> textProperty = global::Avalonia.Controls.TextBlock.TextProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_5 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cfw(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_5 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.TierBadgeTextProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_27 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Controls.TextBlock.TextProperty;
                 global::Avalonia.Data.CompiledBinding binding_31 = compiledBindingExtension_Set_5.ProvideValue(p_27);
@@ -158,7 +158,7 @@ namespace CalveTro.Creator.Views {
                 // The badge text colour is bound on the element, so the TierBadgeText class cannot
                 // change it; only font and layout setters from that class take effect.
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> foregroundProperty = global::Avalonia.Controls.TextBlock.ForegroundProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_6 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cfy(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_6 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.TierBadgeTextBrushProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_30 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Controls.TextBlock.ForegroundProperty;
                 global::Avalonia.Data.CompiledBinding binding_33 = compiledBindingExtension_Set_6.ProvideValue(p_30);
@@ -184,7 +184,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.StyledElement)(tintButton_7)).Classes.Add("SubscriptionToggleButton");
                 ((global::Avalonia.StyledElement)(tintButton_7)).Classes.Add("TierStatusButton");
                 global::CalveTro.Shared.Controls.TintButton tintButton_8 = tintButton_6;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_7 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cfo(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_7 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.IsEnabledProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_44 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = "class:active";
                 global::Avalonia.Data.CompiledBinding binding_47 = compiledBindingExtension_Set_7.ProvideValue(p_44);
@@ -192,21 +192,21 @@ namespace CalveTro.Creator.Views {
                 bindingBase = binding_47;
                 global::Avalonia.StyledElementExtensions.BindClass(tintButton_8, "active" , bindingBase, null);
                 global::CalveTro.Shared.Controls.TintButton tintButton_10 = tintButton_6;
-                // The toggle's content comes from cga, while its colours come from cgc and cge.
+                // The toggle's content comes from StatusText, while its colours come from TierStatusBackground and TierStatusBorderBrush.
                 // The label and the colours are separate properties for the source to keep
                 // consistent.
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_8 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cga(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_8 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.StatusTextProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_47 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = (global::Avalonia.StyledProperty<object?>)global::Avalonia.Controls.ContentControl.ContentProperty;
                 global::Avalonia.Data.CompiledBinding binding_51 = compiledBindingExtension_Set_8.ProvideValue(p_47);
                 xamlIlContext.ProvideTargetProperty = default(object);
-                global::CompiledAvaloniaXaml.XamlDynamicSetters.cih(tintButton_10, binding_51);
+                global::CompiledAvaloniaXaml.XamlDynamicSetters.BindContent(tintButton_10, binding_51);
                 ((global::Avalonia.Interactivity.Interactive)(tintButton_6)).AddHandler(global::Avalonia.Controls.Button.ClickEvent, new global::System.EventHandler<global::Avalonia.Interactivity.RoutedEventArgs> (xamlIlContext.RootObject.OnTierEnabledButtonClicked), global::Avalonia.Interactivity.RoutingStrategies.Direct | global::Avalonia.Interactivity.RoutingStrategies.Bubble, false);
                 global::CalveTro.Shared.Controls.TintButton tintButton_13 = tintButton_6;
-                // Normal and pointer-over background both read cgc, so hovering never changes the
+                // Normal and pointer-over background both read TierStatusBackground, so hovering never changes the
                 // toggle's fill. Use different paths if a hover colour is wanted.
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> normalBackgroundProperty = global::CalveTro.Shared.Controls.TintButton.NormalBackgroundProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_9 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgc(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_9 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.TierStatusBackgroundProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_54 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::CalveTro.Shared.Controls.TintButton.NormalBackgroundProperty;
                 global::Avalonia.Data.CompiledBinding binding_57 = compiledBindingExtension_Set_9.ProvideValue(p_54);
@@ -214,17 +214,17 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)tintButton_13).Bind(normalBackgroundProperty, binding_57);
                 global::CalveTro.Shared.Controls.TintButton tintButton_15 = tintButton_6;
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> pointerOverBackgroundProperty = global::CalveTro.Shared.Controls.TintButton.PointerOverBackgroundProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_10 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgc(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_10 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.TierStatusBackgroundProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_57 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::CalveTro.Shared.Controls.TintButton.PointerOverBackgroundProperty;
                 global::Avalonia.Data.CompiledBinding binding_62 = compiledBindingExtension_Set_10.ProvideValue(p_57);
                 xamlIlContext.ProvideTargetProperty = default(object);
                 ((global::Avalonia.AvaloniaObject)tintButton_15).Bind(pointerOverBackgroundProperty, binding_62);
                 global::CalveTro.Shared.Controls.TintButton tintButton_17 = tintButton_6;
-                // Both border brushes read cge, so the toggle's border also stays the same on
+                // Both border brushes read TierStatusBorderBrush, so the toggle's border also stays the same on
                 // hover.
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> normalBorderBrushProperty = global::CalveTro.Shared.Controls.TintButton.NormalBorderBrushProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_11 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cge(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_11 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.TierStatusBorderBrushProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_60 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::CalveTro.Shared.Controls.TintButton.NormalBorderBrushProperty;
                 global::Avalonia.Data.CompiledBinding binding_66 = compiledBindingExtension_Set_11.ProvideValue(p_60);
@@ -232,7 +232,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)tintButton_17).Bind(normalBorderBrushProperty, binding_66);
                 global::CalveTro.Shared.Controls.TintButton tintButton_19 = tintButton_6;
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> pointerOverBorderBrushProperty = global::CalveTro.Shared.Controls.TintButton.PointerOverBorderBrushProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_12 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cge(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_12 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.TierStatusBorderBrushProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_63 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::CalveTro.Shared.Controls.TintButton.PointerOverBorderBrushProperty;
                 global::Avalonia.Data.CompiledBinding binding_69 = compiledBindingExtension_Set_12.ProvideValue(p_63);
@@ -246,7 +246,7 @@ namespace CalveTro.Creator.Views {
                 xamlIlContext.ProvideTargetProperty = (global::Avalonia.AttachedProperty<object?>)global::CalveTro.Shared.Controls.AppToolTip.TipProperty;
                 global::Avalonia.Data.BindingBase bindingBase_4 = dynamicResourceExtension_Set_1.ProvideValue(p_65);
                 xamlIlContext.ProvideTargetProperty = default(object);
-                global::CompiledAvaloniaXaml.XamlDynamicSetters.cij(tintButton_6, bindingBase_4);
+                global::CompiledAvaloniaXaml.XamlDynamicSetters.BindTip(tintButton_6, bindingBase_4);
                 xamlIlContext.PopParent();
                 ((System.ComponentModel.ISupportInitialize)(tintButton_4)).EndInit();
                 global::Avalonia.Controls.Controls controls_8 = ((global::Avalonia.Controls.Panel)(grid_14)).Children;
@@ -266,10 +266,10 @@ namespace CalveTro.Creator.Views {
                 global::Avalonia.Controls.TextBox textBox_7 = textBox_6;
                 ((global::Avalonia.StyledElement)(textBox_7)).Classes.Add("SubscriptionTitleInput");
                 global::Avalonia.Controls.TextBox textBox_8 = textBox_7;
-                // InvalidTitleInput is present while cgg is false. The title box uses its own
+                // InvalidTitleInput is present while IsTitleValid is false. The title box uses its own
                 // class name rather than InvalidInput, so the price-box error styles do not apply
                 // to the title and the two can be styled apart.
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_13 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgg(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_13 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.IsTitleValidProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_69 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = "class:InvalidTitleInput";
                 global::Avalonia.Data.CompiledBinding binding_72 = compiledBindingExtension_Set_13.ProvideValue(p_69);
@@ -279,7 +279,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.Layout.Layoutable)(textBox_7)).HorizontalAlignment = global::Avalonia.Layout.HorizontalAlignment.Stretch;
                 global::Avalonia.Controls.TextBox textBox_12 = textBox_6;
                 global::Avalonia.StyledProperty<string?> textProperty1 = global::Avalonia.Controls.TextBox.TextProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_14 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgj(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_14 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.TitleProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 compiledBindingExtension_Set_14.Mode = global::Avalonia.Data.BindingMode.TwoWay;
                 compiledBindingExtension_Set_14.UpdateSourceTrigger = global::Avalonia.Data.UpdateSourceTrigger.PropertyChanged;
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_71 = xamlIlContext;
@@ -340,7 +340,7 @@ namespace CalveTro.Creator.Views {
                 global::Avalonia.Controls.TextBlock textBlock_19 = textBlock_18;
                 global::Avalonia.Controls.TextBlock textBlock_20 = textBlock_18;
                 global::Avalonia.StyledProperty<string?> textProperty3 = global::Avalonia.Controls.TextBlock.TextProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_15 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgl(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_15 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.ActiveSubscriberCountProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 // The {0} format turns the bound subscriber value into the string TextBlock.Text
                 // needs. For example, 12 → "12".
                 compiledBindingExtension_Set_15.StringFormat = "{0}";
@@ -451,7 +451,7 @@ namespace CalveTro.Creator.Views {
                 textBox_19.AcceptsReturn = true;
                 textBox_19.TextWrapping = global::Avalonia.Media.TextWrapping.Wrap;
                 global::Avalonia.StyledProperty<string?> textProperty5 = global::Avalonia.Controls.TextBox.TextProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_16 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgo(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_16 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.BenefitContentProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 compiledBindingExtension_Set_16.Mode = global::Avalonia.Data.BindingMode.TwoWay;
                 compiledBindingExtension_Set_16.UpdateSourceTrigger = global::Avalonia.Data.UpdateSourceTrigger.PropertyChanged;
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_133 = xamlIlContext;
@@ -534,7 +534,7 @@ namespace CalveTro.Creator.Views {
                 xamlIlContext.ProvideTargetProperty = (global::Avalonia.AttachedProperty<object?>)global::CalveTro.Shared.Controls.AppToolTip.TipProperty;
                 global::Avalonia.Data.BindingBase bindingBase_16 = dynamicResourceExtension_Set_5.ProvideValue(p_142);
                 xamlIlContext.ProvideTargetProperty = default(object);
-                global::CompiledAvaloniaXaml.XamlDynamicSetters.cij(materialIcon_8, bindingBase_16);
+                global::CompiledAvaloniaXaml.XamlDynamicSetters.BindTip(materialIcon_8, bindingBase_16);
                 xamlIlContext.PopParent();
                 ((System.ComponentModel.ISupportInitialize)(materialIcon_5)).EndInit();
                 xamlIlContext.PopParent();
@@ -560,7 +560,7 @@ namespace CalveTro.Creator.Views {
                 textBox_24.AcceptsReturn = true;
                 textBox_24.TextWrapping = global::Avalonia.Media.TextWrapping.Wrap;
                 global::Avalonia.StyledProperty<string?> textProperty7 = global::Avalonia.Controls.TextBox.TextProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_17 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgr(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_17 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.WelcomeMsgProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 // The welcome message writes back on every change, including typed line breaks,
                 // the same way the benefits box does.
                 compiledBindingExtension_Set_17.Mode = global::Avalonia.Data.BindingMode.TwoWay;
@@ -620,10 +620,10 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.StyledElement)(tintButton_23)).Classes.Add("SubscriptionToggleButton");
                 ((global::Avalonia.StyledElement)(tintButton_23)).Classes.Add("SeasonPlanButton");
                 global::CalveTro.Shared.Controls.TintButton tintButton_24 = tintButton_22;
-                // Active follows cgu, the same property that picks the visible pricing panel. The
+                // Active follows IsSeason, the same property that picks the visible pricing panel. The
                 // button's lit state therefore always matches the panel below it, whatever
                 // OnSeasonPlanButtonClicked does with the click.
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_18 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgu(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_18 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.IsSeasonProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_154 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = "class:active";
                 global::Avalonia.Data.CompiledBinding binding_157 = compiledBindingExtension_Set_18.ProvideValue(p_154);
@@ -639,14 +639,14 @@ namespace CalveTro.Creator.Views {
                 xamlIlContext.ProvideTargetProperty = (global::Avalonia.StyledProperty<object?>)global::Avalonia.Controls.ContentControl.ContentProperty;
                 global::Avalonia.Data.BindingBase bindingBase_19 = dynamicResourceExtension_Set_6.ProvideValue(p_157);
                 xamlIlContext.ProvideTargetProperty = default(object);
-                global::CompiledAvaloniaXaml.XamlDynamicSetters.cii(tintButton_25, bindingBase_19);
+                global::CompiledAvaloniaXaml.XamlDynamicSetters.BindContent(tintButton_25, bindingBase_19);
                 ((global::Avalonia.Interactivity.Interactive)(tintButton_22)).AddHandler(global::Avalonia.Controls.Button.ClickEvent, new global::System.EventHandler<global::Avalonia.Interactivity.RoutedEventArgs> (xamlIlContext.RootObject.OnSeasonPlanButtonClicked), global::Avalonia.Interactivity.RoutingStrategies.Direct | global::Avalonia.Interactivity.RoutingStrategies.Bubble, false);
                 global::CalveTro.Shared.Controls.TintButton tintButton_28 = tintButton_22;
                 global::Avalonia.StyledProperty<bool> isEnabledProperty = global::Avalonia.Input.InputElement.IsEnabledProperty;
-                // The season plan button has its own enabled source, cgw. It is separate from the
-                // price boxes' che and chn, so switching the plan can stay possible while prices
+                // The season plan button has its own enabled source, CanEditSeasonMode. It is separate from the
+                // price boxes' CanEditMonthlyPrice and CanEditSeasonPrices, so switching the plan can stay possible while prices
                 // are locked, or be blocked on its own.
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_19 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgw(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_19 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.CanEditSeasonModeProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_159 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Input.InputElement.IsEnabledProperty;
                 global::Avalonia.Data.CompiledBinding binding_162 = compiledBindingExtension_Set_19.ProvideValue(p_159);
@@ -654,7 +654,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)tintButton_28).Bind(isEnabledProperty, binding_162);
                 global::CalveTro.Shared.Controls.TintButton tintButton_30 = tintButton_22;
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> normalBackgroundProperty1 = global::CalveTro.Shared.Controls.TintButton.NormalBackgroundProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_20 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgy(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_20 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.SeasonPlanBackgroundProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_161 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::CalveTro.Shared.Controls.TintButton.NormalBackgroundProperty;
                 global::Avalonia.Data.CompiledBinding binding_167 = compiledBindingExtension_Set_20.ProvideValue(p_161);
@@ -662,7 +662,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)tintButton_30).Bind(normalBackgroundProperty1, binding_167);
                 global::CalveTro.Shared.Controls.TintButton tintButton_32 = tintButton_22;
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> pointerOverBackgroundProperty1 = global::CalveTro.Shared.Controls.TintButton.PointerOverBackgroundProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_21 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgy(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_21 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.SeasonPlanBackgroundProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_164 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::CalveTro.Shared.Controls.TintButton.PointerOverBackgroundProperty;
                 global::Avalonia.Data.CompiledBinding binding_169 = compiledBindingExtension_Set_21.ProvideValue(p_164);
@@ -670,7 +670,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)tintButton_32).Bind(pointerOverBackgroundProperty1, binding_169);
                 global::CalveTro.Shared.Controls.TintButton tintButton_34 = tintButton_22;
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> normalBorderBrushProperty1 = global::CalveTro.Shared.Controls.TintButton.NormalBorderBrushProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_22 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cha(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_22 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.SeasonPlanBorderBrushProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_167 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::CalveTro.Shared.Controls.TintButton.NormalBorderBrushProperty;
                 global::Avalonia.Data.CompiledBinding binding_174 = compiledBindingExtension_Set_22.ProvideValue(p_167);
@@ -678,7 +678,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)tintButton_34).Bind(normalBorderBrushProperty1, binding_174);
                 global::CalveTro.Shared.Controls.TintButton tintButton_36 = tintButton_22;
                 global::Avalonia.StyledProperty<global::Avalonia.Media.IBrush?> pointerOverBorderBrushProperty1 = global::CalveTro.Shared.Controls.TintButton.PointerOverBorderBrushProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_23 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cha(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_23 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.SeasonPlanBorderBrushProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_170 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::CalveTro.Shared.Controls.TintButton.PointerOverBorderBrushProperty;
                 global::Avalonia.Data.CompiledBinding binding_176 = compiledBindingExtension_Set_23.ProvideValue(p_170);
@@ -699,7 +699,7 @@ namespace CalveTro.Creator.Views {
                 global::Avalonia.Controls.StackPanel stackPanel_28 = stackPanel_27;
                 global::Avalonia.Controls.StackPanel stackPanel_29 = stackPanel_28;
                 global::Avalonia.StyledProperty<bool> isVisibleProperty = global::Avalonia.Visual.IsVisibleProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_24 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgu(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_24 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.IsSeasonProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_180 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Visual.IsVisibleProperty;
                 global::Avalonia.Data.CompiledBinding binding_184 = compiledBindingExtension_Set_24.ProvideValue(p_180);
@@ -741,7 +741,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.StyledElement)(textBox_33)).Classes.Add("SubscriptionInput");
                 ((global::Avalonia.StyledElement)(textBox_33)).Classes.Add("SubscriptionPriceInput");
                 global::Avalonia.Controls.TextBox textBox_34 = textBox_32;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_25 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chc(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_25 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.IsMonthlyPriceValidProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_192 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = "class:InvalidInput";
                 global::Avalonia.Data.CompiledBinding binding_196 = compiledBindingExtension_Set_25.ProvideValue(p_192);
@@ -761,17 +761,17 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)textBox_37).Bind(themeProperty, bindingBase_25);
                 global::Avalonia.Controls.TextBox textBox_41 = textBox_32;
                 global::Avalonia.StyledProperty<bool> isEnabledProperty1 = global::Avalonia.Input.InputElement.IsEnabledProperty;
-                // The monthly price box alone reads che for IsEnabled. The seasonal price and
-                // minimum price boxes share chn instead, so the two pricing modes can be locked
+                // The monthly price box alone reads CanEditMonthlyPrice for IsEnabled. The seasonal price and
+                // minimum price boxes share CanEditSeasonPrices instead, so the two pricing modes can be locked
                 // independently of each other.
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_26 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.che(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_26 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.CanEditMonthlyPriceProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_199 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Input.InputElement.IsEnabledProperty;
                 global::Avalonia.Data.CompiledBinding binding_201 = compiledBindingExtension_Set_26.ProvideValue(p_199);
                 xamlIlContext.ProvideTargetProperty = default(object);
                 ((global::Avalonia.AvaloniaObject)textBox_41).Bind(isEnabledProperty1, binding_201);
                 global::Avalonia.StyledProperty<string?> textProperty9 = global::Avalonia.Controls.TextBox.TextProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_27 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chh(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_27 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.MonthlyPriceTextProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 compiledBindingExtension_Set_27.Mode = global::Avalonia.Data.BindingMode.TwoWay;
                 compiledBindingExtension_Set_27.UpdateSourceTrigger = global::Avalonia.Data.UpdateSourceTrigger.PropertyChanged;
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_203 = xamlIlContext;
@@ -800,7 +800,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)textBlock_43).Bind(textProperty10, bindingBase_28);
                 ((global::Avalonia.StyledElement)(textBlock_42)).Classes.Add("FieldHint");
                 global::Avalonia.StyledProperty<bool> isVisibleProperty1 = global::Avalonia.Visual.IsVisibleProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_28 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chj(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_28 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.HasSubscribersProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_210 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Visual.IsVisibleProperty;
                 global::Avalonia.Data.CompiledBinding binding_214 = compiledBindingExtension_Set_28.ProvideValue(p_210);
@@ -821,7 +821,7 @@ namespace CalveTro.Creator.Views {
                 global::Avalonia.Controls.StackPanel stackPanel_36 = stackPanel_35;
                 global::Avalonia.Controls.StackPanel stackPanel_37 = stackPanel_36;
                 global::Avalonia.StyledProperty<bool> isVisibleProperty2 = global::Avalonia.Visual.IsVisibleProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_29 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.cgu(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_29 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.IsSeasonProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_214 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Visual.IsVisibleProperty;
                 global::Avalonia.Data.CompiledBinding binding_218 = compiledBindingExtension_Set_29.ProvideValue(p_214);
@@ -912,9 +912,9 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.StyledElement)(textBox_40)).Classes.Add("SubscriptionInput");
                 ((global::Avalonia.StyledElement)(textBox_40)).Classes.Add("SubscriptionPriceInput");
                 global::Avalonia.Controls.TextBox textBox_42 = textBox_39;
-                // The seasonal price box is marked invalid while chl is false. This is independent
-                // of the minimum price flag chs, so both boxes can be flagged at once.
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_30 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chl(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                // The seasonal price box is marked invalid while IsSeasonTotalPriceValid is false. This is independent
+                // of the minimum price flag IsSeasonMinPriceValid, so both boxes can be flagged at once.
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_30 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.IsSeasonTotalPriceValidProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_230 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = "class:InvalidInput";
                 global::Avalonia.Data.CompiledBinding binding_234 = compiledBindingExtension_Set_30.ProvideValue(p_230);
@@ -931,16 +931,16 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)textBox_45).Bind(themeProperty1, bindingBase_37);
                 global::Avalonia.Controls.TextBox textBox_49 = textBox_39;
                 global::Avalonia.StyledProperty<bool> isEnabledProperty2 = global::Avalonia.Input.InputElement.IsEnabledProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_31 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chn(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_31 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.CanEditSeasonPricesProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_237 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Input.InputElement.IsEnabledProperty;
                 global::Avalonia.Data.CompiledBinding binding_239 = compiledBindingExtension_Set_31.ProvideValue(p_237);
                 xamlIlContext.ProvideTargetProperty = default(object);
                 ((global::Avalonia.AvaloniaObject)textBox_49).Bind(isEnabledProperty2, binding_239);
                 global::Avalonia.StyledProperty<string?> textProperty13 = global::Avalonia.Controls.TextBox.TextProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_32 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chq(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_32 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.SeasonTotalPriceTextProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 // The seasonal price writes back per keystroke, as the monthly price does. Its
-                // invalid flag chl can flip on every character.
+                // invalid flag IsSeasonTotalPriceValid can flip on every character.
                 compiledBindingExtension_Set_32.Mode = global::Avalonia.Data.BindingMode.TwoWay;
                 compiledBindingExtension_Set_32.UpdateSourceTrigger = global::Avalonia.Data.UpdateSourceTrigger.PropertyChanged;
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_241 = xamlIlContext;
@@ -1016,7 +1016,7 @@ namespace CalveTro.Creator.Views {
                 xamlIlContext.ProvideTargetProperty = (global::Avalonia.AttachedProperty<object?>)global::CalveTro.Shared.Controls.AppToolTip.TipProperty;
                 global::Avalonia.Data.BindingBase bindingBase_43 = dynamicResourceExtension_Set_14.ProvideValue(p_252);
                 xamlIlContext.ProvideTargetProperty = default(object);
-                global::CompiledAvaloniaXaml.XamlDynamicSetters.cij(materialIcon_16, bindingBase_43);
+                global::CompiledAvaloniaXaml.XamlDynamicSetters.BindTip(materialIcon_16, bindingBase_43);
                 xamlIlContext.PopParent();
                 ((System.ComponentModel.ISupportInitialize)(materialIcon_14)).EndInit();
                 xamlIlContext.PopParent();
@@ -1034,10 +1034,10 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.StyledElement)(textBox_48)).Classes.Add("SubscriptionInput");
                 ((global::Avalonia.StyledElement)(textBox_48)).Classes.Add("SubscriptionPriceInput");
                 global::Avalonia.Controls.TextBox textBox_50 = textBox_47;
-                // The minimum price box is marked invalid while chs is false. A seasonal price
-                // below the minimum shows only if the source lowers chl or chs; nothing in this
+                // The minimum price box is marked invalid while IsSeasonMinPriceValid is false. A seasonal price
+                // below the minimum shows only if the source lowers IsSeasonTotalPriceValid or IsSeasonMinPriceValid; nothing in this
                 // tree compares the two boxes.
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_33 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chs(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_33 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Not().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.IsSeasonMinPriceValidProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_256 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = "class:InvalidInput";
                 global::Avalonia.Data.CompiledBinding binding_260 = compiledBindingExtension_Set_33.ProvideValue(p_256);
@@ -1056,14 +1056,14 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)textBox_53).Bind(themeProperty2, bindingBase_46);
                 global::Avalonia.Controls.TextBox textBox_57 = textBox_47;
                 global::Avalonia.StyledProperty<bool> isEnabledProperty3 = global::Avalonia.Input.InputElement.IsEnabledProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_34 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chn(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_34 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.CanEditSeasonPricesProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_263 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Input.InputElement.IsEnabledProperty;
                 global::Avalonia.Data.CompiledBinding binding_265 = compiledBindingExtension_Set_34.ProvideValue(p_263);
                 xamlIlContext.ProvideTargetProperty = default(object);
                 ((global::Avalonia.AvaloniaObject)textBox_57).Bind(isEnabledProperty3, binding_265);
                 global::Avalonia.StyledProperty<string?> textProperty15 = global::Avalonia.Controls.TextBox.TextProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_35 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chv(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_35 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.SeasonMinPriceTextProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 // The minimum price also updates the source on each keystroke. Any rule that
                 // relates it to the seasonal price sees both values mid-edit.
                 compiledBindingExtension_Set_35.Mode = global::Avalonia.Data.BindingMode.TwoWay;
@@ -1098,7 +1098,7 @@ namespace CalveTro.Creator.Views {
                 ((global::Avalonia.AvaloniaObject)textBlock_68).Bind(textProperty17, bindingBase_53);
                 ((global::Avalonia.StyledElement)(textBlock_67)).Classes.Add("FieldHint");
                 global::Avalonia.StyledProperty<bool> isVisibleProperty4 = global::Avalonia.Visual.IsVisibleProperty;
-                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_42 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.chj(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
+                global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension compiledBindingExtension_Set_42 = new global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindingExtension(new global::Avalonia.Data.CompiledBindingPathBuilder().Property(global::CompiledAvaloniaXaml.XamlIlHelpers.HasSubscribersProperty(), global::Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings.PropertyInfoAccessorFactory.CreateInpcPropertyAccessor ).Build());
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > p_301 = xamlIlContext;
                 xamlIlContext.ProvideTargetProperty = global::Avalonia.Visual.IsVisibleProperty;
                 global::Avalonia.Data.CompiledBinding binding_296 = compiledBindingExtension_Set_42.ProvideValue(p_301);
