@@ -14,7 +14,7 @@ namespace CalveTro.Creator.Views;
 
 public partial class ProjectEditPage : UserControl
 {
-    private partial class XamlClosure_6
+    private partial class SelectionTemplates
     {
         /// <summary>
         /// The getter casts its source to TModel, so each binding here only works with that item
@@ -40,7 +40,7 @@ public partial class ProjectEditPage : UserControl
         /// Each call builds a new tree because an Avalonia control can have only one parent, so
         /// instances cannot be shared between uses.
         /// </summary>
-        public static object Build_4(IServiceProvider e)
+        public static object BuildTierSelectionBox(IServiceProvider e)
         {
             var panel = new StackPanel
             {
@@ -48,115 +48,115 @@ public partial class ProjectEditPage : UserControl
                 Spacing = 8.0
             };
 
-            var statusBadge = new Border
+            var levelBadge = new Border
             {
                 CornerRadius = new CornerRadius(4.0, 4.0, 4.0, 4.0),
                 Height = 20.0,
                 MinWidth = 34.0,
                 Padding = new Thickness(4.0, 0.0, 4.0, 0.0)
             };
-            panel.Children.Add(statusBadge);
-            statusBadge.Bind(Border.BackgroundProperty,
+            panel.Children.Add(levelBadge);
+            levelBadge.Bind(Border.BackgroundProperty,
                 ModelBinding(nameof(SubscriptionTierSelectionOption.BadgeBrush), (SubscriptionTierSelectionOption m) => m.BadgeBrush));
             // The badge shows only while IsNone is false.
-            statusBadge.Bind(Visual.IsVisibleProperty,
+            levelBadge.Bind(Visual.IsVisibleProperty,
                 ModelBinding(nameof(SubscriptionTierSelectionOption.IsNone), (SubscriptionTierSelectionOption m) => m.IsNone, negate: true));
 
-            var statusText = new TextBlock();
-            statusBadge.Child = statusText;
-            statusText.Bind(TextBlock.TextProperty,
+            var levelText = new TextBlock();
+            levelBadge.Child = levelText;
+            levelText.Bind(TextBlock.TextProperty,
                 ModelBinding(nameof(SubscriptionTierSelectionOption.LevelText), (SubscriptionTierSelectionOption m) => m.LevelText));
             // The 0xFF in the top byte makes the colour fully opaque (ARGB).
-            statusText.Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFF1F1F23));
-            statusText.FontSize = 11.0;
-            statusText.FontWeight = FontWeight.Bold;
-            statusText.HorizontalAlignment = HorizontalAlignment.Center;
-            statusText.VerticalAlignment = VerticalAlignment.Center;
+            levelText.Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFF1F1F23));
+            levelText.FontSize = 11.0;
+            levelText.FontWeight = FontWeight.Bold;
+            levelText.HorizontalAlignment = HorizontalAlignment.Center;
+            levelText.VerticalAlignment = VerticalAlignment.Center;
 
-            var lastUpdateText = new TextBlock();
-            panel.Children.Add(lastUpdateText);
-            lastUpdateText.Bind(TextBlock.TextProperty,
+            var titleText = new TextBlock();
+            panel.Children.Add(titleText);
+            titleText.Bind(TextBlock.TextProperty,
                 ModelBinding(nameof(SubscriptionTierSelectionOption.Title), (SubscriptionTierSelectionOption m) => m.Title));
-            lastUpdateText.Bind(TextBlock.ForegroundProperty,
+            titleText.Bind(TextBlock.ForegroundProperty,
                 ModelBinding(nameof(SubscriptionTierSelectionOption.TitleBrush), (SubscriptionTierSelectionOption m) => m.TitleBrush));
-            lastUpdateText.VerticalAlignment = VerticalAlignment.Center;
-            lastUpdateText.TextTrimming = TextTrimming.CharacterEllipsis;
+            titleText.VerticalAlignment = VerticalAlignment.Center;
+            titleText.TextTrimming = TextTrimming.CharacterEllipsis;
 
             return panel;
         }
 
-        public static object Build_5(IServiceProvider e)
+        public static object BuildLicenseItem(IServiceProvider e)
         {
             var grid = new Grid
             {
                 ColumnDefinitions = new ColumnDefinitions("*,Auto")
             };
 
-            var headerText = new TextBlock();
-            // With no column set, the header stays in column 0.
-            grid.Children.Add(headerText);
-            headerText.Bind(TextBlock.TextProperty,
+            var nameText = new TextBlock();
+            // With no column set, the name stays in column 0.
+            grid.Children.Add(nameText);
+            nameText.Bind(TextBlock.TextProperty,
                 ModelBinding(nameof(LicenseOption.Name), (LicenseOption m) => m.Name));
-            headerText.VerticalAlignment = VerticalAlignment.Center;
+            nameText.VerticalAlignment = VerticalAlignment.Center;
 
-            var unsavedBadge = new Border();
-            grid.Children.Add(unsavedBadge);
-            Grid.SetColumn(unsavedBadge, 1);
-            unsavedBadge.Background = new ImmutableSolidColorBrush(Color.FromUInt32(0xFF3A3A3A));
-            unsavedBadge.CornerRadius = new CornerRadius(4.0, 4.0, 4.0, 4.0);
-            unsavedBadge.Padding = new Thickness(6.0, 2.0, 6.0, 2.0);
-            // The left margin of 10 keeps the badge apart from the header text.
-            unsavedBadge.Margin = new Thickness(10.0, 0.0, 0.0, 0.0);
-            unsavedBadge.Bind(Visual.IsVisibleProperty,
+            var idBadge = new Border();
+            grid.Children.Add(idBadge);
+            Grid.SetColumn(idBadge, 1);
+            idBadge.Background = new ImmutableSolidColorBrush(Color.FromUInt32(0xFF3A3A3A));
+            idBadge.CornerRadius = new CornerRadius(4.0, 4.0, 4.0, 4.0);
+            idBadge.Padding = new Thickness(6.0, 2.0, 6.0, 2.0);
+            // The left margin of 10 keeps the badge apart from the name.
+            idBadge.Margin = new Thickness(10.0, 0.0, 0.0, 0.0);
+            idBadge.Bind(Visual.IsVisibleProperty,
                 ModelBinding(nameof(LicenseOption.ShowsId), (LicenseOption m) => m.ShowsId));
 
-            var unsavedText = new TextBlock();
-            unsavedBadge.Child = unsavedText;
-            unsavedText.Bind(TextBlock.TextProperty,
+            var idText = new TextBlock();
+            idBadge.Child = idText;
+            idText.Bind(TextBlock.TextProperty,
                 ModelBinding(nameof(LicenseOption.Id), (LicenseOption m) => m.Id));
-            unsavedText.Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFFA8A8A8));
-            unsavedText.FontSize = 11.0;
+            idText.Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFFA8A8A8));
+            idText.FontSize = 11.0;
 
             return grid;
         }
 
         /// <summary>
-        /// This builds the same header row as Build_5, as its own separate instance.
+        /// This builds the same row as BuildLicenseItem, as its own separate instance.
         /// </summary>
-        public static object Build_6(IServiceProvider e)
+        public static object BuildLicenseSelectionBox(IServiceProvider e)
         {
             var grid = new Grid
             {
                 ColumnDefinitions = new ColumnDefinitions("*,Auto")
             };
 
-            var headerText = new TextBlock();
-            grid.Children.Add(headerText);
-            headerText.Bind(TextBlock.TextProperty,
+            var nameText = new TextBlock();
+            grid.Children.Add(nameText);
+            nameText.Bind(TextBlock.TextProperty,
                 ModelBinding(nameof(LicenseOption.Name), (LicenseOption m) => m.Name));
-            headerText.VerticalAlignment = VerticalAlignment.Center;
+            nameText.VerticalAlignment = VerticalAlignment.Center;
 
-            var unsavedBadge = new Border();
-            grid.Children.Add(unsavedBadge);
-            Grid.SetColumn(unsavedBadge, 1);
-            unsavedBadge.Background = new ImmutableSolidColorBrush(Color.FromUInt32(0xFF3A3A3A));
-            unsavedBadge.CornerRadius = new CornerRadius(4.0, 4.0, 4.0, 4.0);
-            unsavedBadge.Padding = new Thickness(6.0, 2.0, 6.0, 2.0);
-            unsavedBadge.Margin = new Thickness(10.0, 0.0, 0.0, 0.0);
-            unsavedBadge.Bind(Visual.IsVisibleProperty,
+            var idBadge = new Border();
+            grid.Children.Add(idBadge);
+            Grid.SetColumn(idBadge, 1);
+            idBadge.Background = new ImmutableSolidColorBrush(Color.FromUInt32(0xFF3A3A3A));
+            idBadge.CornerRadius = new CornerRadius(4.0, 4.0, 4.0, 4.0);
+            idBadge.Padding = new Thickness(6.0, 2.0, 6.0, 2.0);
+            idBadge.Margin = new Thickness(10.0, 0.0, 0.0, 0.0);
+            idBadge.Bind(Visual.IsVisibleProperty,
                 ModelBinding(nameof(LicenseOption.ShowsId), (LicenseOption m) => m.ShowsId));
 
-            var unsavedText = new TextBlock();
-            unsavedBadge.Child = unsavedText;
-            unsavedText.Bind(TextBlock.TextProperty,
+            var idText = new TextBlock();
+            idBadge.Child = idText;
+            idText.Bind(TextBlock.TextProperty,
                 ModelBinding(nameof(LicenseOption.Id), (LicenseOption m) => m.Id));
-            unsavedText.Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFFA8A8A8));
-            unsavedText.FontSize = 11.0;
+            idText.Foreground = new ImmutableSolidColorBrush(Color.FromUInt32(0xFFA8A8A8));
+            idText.FontSize = 11.0;
 
             return grid;
         }
 
-        public static object Build_7(IServiceProvider e)
+        public static object BuildDependenciesPanel(IServiceProvider e)
         {
             return new WrapPanel();
         }

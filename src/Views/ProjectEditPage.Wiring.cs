@@ -32,10 +32,10 @@ public partial class ProjectEditPage : UserControl
         itemTheme.Setters.Add(new Setter(IsEnabledProperty, new Binding("IsSelectable")));
         CategoriesComboBox.ItemContainerTheme = itemTheme;
         RequiredTierComboBox.ItemTemplate = BadgeItemTemplate;
-        RequiredTierComboBox.SelectionBoxItemTemplate = new FuncDataTemplate<object>((_, _) => (Control)XamlClosure_6.Build_4(null!));
-        LicenseComboBox.ItemTemplate = new FuncDataTemplate<object>((_, _) => (Control)XamlClosure_6.Build_5(null!));
-        LicenseComboBox.SelectionBoxItemTemplate = new FuncDataTemplate<object>((_, _) => (Control)XamlClosure_6.Build_6(null!));
-        DependenciesList.ItemsPanel = new FuncTemplate<Panel?>(() => (Panel)XamlClosure_6.Build_7(null!));
+        RequiredTierComboBox.SelectionBoxItemTemplate = new FuncDataTemplate<object>((_, _) => (Control)SelectionTemplates.BuildTierSelectionBox(null!));
+        LicenseComboBox.ItemTemplate = new FuncDataTemplate<object>((_, _) => (Control)SelectionTemplates.BuildLicenseItem(null!));
+        LicenseComboBox.SelectionBoxItemTemplate = new FuncDataTemplate<object>((_, _) => (Control)SelectionTemplates.BuildLicenseSelectionBox(null!));
+        DependenciesList.ItemsPanel = new FuncTemplate<Panel?>(() => (Panel)SelectionTemplates.BuildDependenciesPanel(null!));
         DependenciesList.ItemTemplate = new FuncDataTemplate<object>((_, _) => BuildDependencyCard());
         DependencySearchResultsList.ItemTemplate = new FuncDataTemplate<object>((_, _) => BuildDependencyResultRow());
         ReleasesList.ItemTemplate = new FuncDataTemplate<object>((_, _) => BuildReleaseRow());

@@ -14,8 +14,8 @@ using CalveTro.Shared.Controls;
 
 namespace CalveTro.Creator.Views {
     public partial class SubscriptionPage : UserControl {
-        private partial class XamlClosure_9 {
-            public static object Build_2(IServiceProvider e) {
+        private partial class TierCardTemplate {
+            public static object Build(IServiceProvider e) {
                 global::CompiledAvaloniaXaml.XamlIlContext.Context<global::CalveTro.Creator.Views.SubscriptionPage > xamlIlContext = CreateContext(e);
                 xamlIlContext.IntermediateRoot = new global::Avalonia.Controls.Border();
                 object _ = xamlIlContext.IntermediateRoot;

@@ -35,7 +35,7 @@ public partial class SubscriptionPage : UserControl
         InitializeComponent();
         TierCardsItems.ItemsPanel = PlansItemsPanel;
         TierCardsItems.ItemTemplate = new FuncDataTemplate<SubscriptionTierCardViewModel>((_, _) =>
-            (Control)XamlClosure_9.Build_2(new XamlIlContext.Context<SubscriptionPage>(null, null, null) { RootObject = this }));
+            (Control)TierCardTemplate.Build(new XamlIlContext.Context<SubscriptionPage>(null, null, null) { RootObject = this }));
         // Cards built after the first layout (a load, Save, Discard or Refresh) get their height too.
         TierCardsItems.ContainerPrepared += (_, _) => Dispatcher.UIThread.Post(UpdateTierCardsLayout, DispatcherPriority.Loaded);
         // Posting at Loaded priority defers sizing until after the first layout pass, when Bounds
