@@ -65,14 +65,12 @@ public static class LicenseCatalog
         if (license == null || license.IsCustom || string.IsNullOrWhiteSpace(license.File))
             return "";
         var template = GetTemplate(license);
-        var holder = copyrightHolder;
-        var year = copyrightYear;
 
         // Every exact, case-sensitive occurrence is replaced; a null year removes the year
         // placeholder rather than leaving it.
         return template
-            .Replace("[copyright holder]", holder, StringComparison.Ordinal)
-            .Replace("[copyright year]", year, StringComparison.Ordinal);
+            .Replace("[copyright holder]", copyrightHolder, StringComparison.Ordinal)
+            .Replace("[copyright year]", copyrightYear, StringComparison.Ordinal);
     }
 
     /// <summary>
